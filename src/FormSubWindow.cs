@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DockDotNET;
 using MultiTree;
-using krmNET;
 
 namespace ramen
 {

@@ -263,7 +263,7 @@ namespace ramen
                 bank = "\n  Bank (org): " + a.OfxOrg;
             }
             string type = Utility.Enum2String(a.GeneralAccountType);
-            if (a.BankingAccountType != BankingAccountType.None)
+            if (a.BankingAccountType != BankingAccountType.NA)
             {
                 type = type + " (" + Utility.Enum2String(a.BankingAccountType) + ")";
             }
@@ -344,7 +344,7 @@ namespace ramen
             {
                 string categoryName = kvp.Key.name;
                 // Friendliness maps directly to the tree node type used by Find.
-                STN_NODETYPE nodeType = (kvp.Key.friendliness == FRIENDLINESS.FRIENDLY) ? STN_NODETYPE.FRIENDLY : STN_NODETYPE.UNFRIENDLY;
+                STN_NODETYPE nodeType = (kvp.Key.friendliness == FRIENDLINESS.FRIENDLY) ? STN_NODETYPE.STN_NODE_FRIENDLYNAME : STN_NODETYPE.STN_NODE_UNFRIENDLYNAME;
                 SimpleTreeNode stn = catTree.Find(categoryName, nodeType);
                 treenodesToDelete.Add(stn);
             }

@@ -7,7 +7,6 @@ using System.Drawing;
 using ZedGraph;
 
 
-using Baby;
 
 namespace ramen
 {
@@ -295,7 +294,7 @@ namespace ramen
                         color1.Add(color1[color1.Count - 1]);
                         color2.Add(color2[color2.Count - 1]);
 
-                        bi.Bar.Fill = new Fill(color2.ToArray(), color1.ToArray(), 45);
+                        bi.Bar.Fill = new Fill(color2.ToArray(), 45);
                         bi.Bar.Fill.Type = FillType.GradientByZ;
                         bi.Bar.Fill.RangeMin = 0;
                         bi.Bar.Fill.RangeMax = (double)color2.Count - 1;
@@ -526,10 +525,6 @@ namespace ramen
 
             plot2.IsEnableZoom = false;
 
-            piePaneRed.IsNoClipHack = true;
-            piePaneBlack.IsNoClipHack = true;
-            piePaneGhost.IsNoClipHack = true;
-            barPane.IsNoClipHack = true;
 
 
             legendRed = new TextObj("Red total", 0.05, 0.05);
@@ -1768,7 +1763,7 @@ namespace ramen
                 }
 
 
-                barItem.Bar.Fill = new Fill(gradientMarginals, gradientColors, 45.0f);
+                barItem.Bar.Fill = new Fill(gradientMarginals, 45.0f);
                 barItem.Bar.Fill.Type = FillType.GradientByZ;
                 barItem.Bar.Fill.RangeMin = 0;
                 barItem.Bar.Fill.RangeMax = (double)points.Count - 1;
