@@ -1,0 +1,58 @@
+using System;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ramen.Tests
+{
+    /// <summary>
+    /// Starts the program's main window as Program.Main does, and answers the modal dialogs that a
+    /// job opens on its path.
+    /// </summary>
+    internal static class Harness
+    {
+        internal static FormMain StartProgram()
+        {
+            Properties.Settings.Default.Reset();
+            Properties.SettingsPlot.Default.Reset();
+            RegistrationHandler.UpdateRegistrationFromKey(Properties.Settings.Default.RegistrationKey);
+            FormMain main = new FormMain();
+            main.Show();
+            Application.DoEvents();
+            return main;
+        }
+
+        internal static void Close(FormMain main)
+        {
+            main.controller.Project.IsDirty = false;
+            Answer(f => DialogResult.Cancel);
+            main.Close();
+            main.Dispose();
+        }
+
+        /// <summary>
+        /// The next modal dialog that opens is handed to <paramref name="answer"/>, which may fill it
+        /// in; the dialog then closes with the result it returns.
+        /// </summary>
+        internal static void Answer(Func<Form, DialogResult> answer)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f.Modal && f.Visible)
+                    {
+                        timer.Stop();
+                        timer.Dispose();
+                        f.DialogResult = answer(f);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+    }
+}
