@@ -6,11 +6,12 @@ namespace ramen
     class CatTreeController
     {
         internal ColorIconOrganizer colorIconOrganizer = new ColorIconOrganizer();
-        internal void LinkGuiInterface(CatTree catTree, MultiTree.MultiTree unknown, MultiTree.MultiTree categories) { }
+        private CatTree catTree;
+        internal void LinkGuiInterface(CatTree catTree, MultiTree.MultiTree unknown, MultiTree.MultiTree categories) { this.catTree = catTree; }
         internal void SynchronizeGuiTreeFromSimpleTree(TREE_ALPHABETIZATION_MODE mode) { }
         internal static bool STNIsName(SimpleTreeNode stn) { return false; }
         internal static bool STNIsCategory(SimpleTreeNode stn) { return false; }
-        internal SimpleTreeNode GetSTN(string displayName, STN_NODETYPE type) { return null; }
+        internal SimpleTreeNode GetSTN(string displayName, STN_NODETYPE type) { return catTree.Find(displayName, type); }
         internal List<TreeNode> GetSelectedGuiNodes(MultiTree.MultiTree mt, ref List<TreeNode> friendly) { return new List<TreeNode>(); }
         internal void SelectGuiNodes(List<SimpleTreeNode> stns, bool ensureVisible) { }
         internal bool GetPendingDropNode(TreeNode dest, List<TreeNode> sources, out TreeNode dropNode) { dropNode = null; return false; }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -35,7 +36,7 @@ namespace ramen.Tests
         /// The next modal dialog that opens is handed to <paramref name="answer"/>, which may fill it
         /// in; the dialog then closes with the result it returns.
         /// </summary>
-        internal static void Answer(Func<Form, DialogResult> answer)
+        internal static Timer Answer(Func<Form, DialogResult> answer)
         {
             Timer timer = new Timer();
             timer.Interval = 50;
@@ -53,6 +54,29 @@ namespace ramen.Tests
                 }
             };
             timer.Start();
+            return timer;
+        }
+
+        internal static string Data(string name)
+        {
+            return Path.Combine(Path.GetDirectoryName(new Uri(typeof(Harness).Assembly.CodeBase).LocalPath), "data", name);
+        }
+
+        /// <summary>
+        /// Imports OFX files from tests/data as File > Import OFX... does after its file dialog,
+        /// taking the suggested name for each new account.
+        /// </summary>
+        internal static void Import(FormMain main, params string[] names)
+        {
+            foreach (string name in names)
+            {
+                using (Timer prompt = Answer(f => DialogResult.OK))
+                {
+                    main.controller.Project.IntegrateOfxFile(new OFXFile(Data(name)), name);
+                    prompt.Stop();
+                }
+            }
+            main.controller.ViewRefreshAll();
         }
     }
 }

@@ -24,6 +24,20 @@ namespace ramen.Tests
         }
 
         [Fact]
+        public void ImportFillsAccountsNamesAndTree()
+        {
+            FormMain main = Harness.StartProgram();
+            try
+            {
+                Harness.Import(main, "checking.ofx", "creditcard.ofx");
+                Assert.Equal(3, main.formAccountList.listAccounts.Items.Count);
+                Assert.Equal("3 accounts", main.toolStripStatusLabel1.Text);
+                Assert.True(main.formNameTable.nameTable.Items.Count > 10);
+            }
+            finally { Harness.Close(main); }
+        }
+
+        [Fact]
         public void RegistrationKeyLeavesTheProgramUnregistered()
         {
             Properties.Settings.Default.RegistrationKey = "ABCDEFGHIJKLMNOPQRSTUVWXYZ012345";
