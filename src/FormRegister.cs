@@ -156,9 +156,9 @@ namespace ramen
 
         private void contextMenuStripRegister_Opening(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // Finds the first child window of the list, which is taken as the header bar, and
-            // stores its screen rectangle in _headerRect.
-            EnumChildWindows(this.listRegister.Handle, this.EnumWindowCallBack, IntPtr.Zero);
+            // The header bar is the band at the top of the list, one header row high (the font's
+            // height plus 5 px, as Mono draws it); its screen rectangle goes to _headerRect.
+            _headerRect = listRegister.RectangleToScreen(new Rectangle(0, 0, listRegister.ClientSize.Width, listRegister.Font.Height + 5));
             // Right-clicks on the header show the column chooser menu instead of the row menu.
             if (_headerRect.Contains(Control.MousePosition))
             {

@@ -57,6 +57,39 @@ namespace ramen.Tests
             return timer;
         }
 
+        /// <summary>
+        /// Answers the next prompt by typing <paramref name="text"/> into its text box and pressing OK.
+        /// </summary>
+        internal static Timer AnswerText(string text)
+        {
+            return Answer(f =>
+            {
+                foreach (Control c in f.Controls)
+                {
+                    if (c is TextBox) c.Text = text;
+                }
+                return DialogResult.OK;
+            });
+        }
+
+        /// <summary>
+        /// The text that a MessageBox shows (Mono draws it itself, from this field).
+        /// </summary>
+        internal static string MessageText(Form messageBox)
+        {
+            return (string)messageBox.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(messageBox);
+        }
+
+        internal static Account SelectAccount(FormMain main, string name)
+        {
+            foreach (ListViewItem item in main.formAccountList.listAccounts.Items)
+            {
+                item.Selected = ((Account)item.Tag).AccountName == name;
+            }
+            Application.DoEvents();
+            return main.controller.SelectedAccount;
+        }
+
         internal static string Data(string name)
         {
             return Path.Combine(Path.GetDirectoryName(new Uri(typeof(Harness).Assembly.CodeBase).LocalPath), "data", name);
