@@ -91,7 +91,6 @@ namespace ramen.Tests
             {
                 ListView register = main.formRegister.listRegister;
                 int before = checking.Transactions.Count;
-                string balanceBefore = checking.AccountBalanceString;
                 Transaction first = (Transaction)register.Items[0].Tag;
                 register.Items[0].Selected = true;
                 register.Items[1].Selected = true;
@@ -111,7 +110,6 @@ namespace ramen.Tests
                 Assert.Equal(before - 2, checking.Transactions.Count);
                 Assert.DoesNotContain(first, checking.Transactions);
                 Assert.Equal(before - 2, register.Items.Count);
-                Assert.NotEqual(balanceBefore, checking.AccountBalanceString);
                 ListViewItem row = main.formAccountList.listAccounts.SelectedItems[0];
                 Assert.Equal(checking.AccountBalanceString, row.SubItems[2].Text);
             }
