@@ -18,9 +18,8 @@ namespace ramen
             ColumnHeader_AccountLastUpdated.Name = "AccountLastUpdated";
             ColumnHeader_AccountBalance.Name = "AccountBalance";
 
-            // The sorter is attached before registration so column clicks and sorting use the same
-            // instance.
-            this.listAccounts.ListViewItemSorter = listColumnSorter;
+            // The sorter is registered here and attached by the first column click, so the rows
+            // keep the order they are added in until then.
             listColumnSorter.RegisterListView(listAccounts);
         }
 

@@ -21,9 +21,7 @@ namespace ramen
 			this.unfriendly.Name = "unfriendly";
 			this.friendly.Name = "friendly";
 
-			// The sorter must be assigned as the item sorter and also registered so that
-			// ColumnClick can resort this list.
-			this.nameTable.ListViewItemSorter = this.listColumnSorter;
+			// The sorter is registered so that ColumnClick can attach it and resort this list.
 			this.listColumnSorter.RegisterListView(this.nameTable);
 		}
 

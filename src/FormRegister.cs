@@ -9,8 +9,8 @@ namespace ramen
     public partial class FormRegister : FormSubWindow
     {
         /// <summary>
-        /// Sorter is attached to listRegister in the constructor; column sort types must be
-        /// re-registered whenever columns are rebuilt.
+        /// Sorter is registered for listRegister in the constructor and attached by the first column
+        /// click; column sort types must be re-registered whenever columns are rebuilt.
         /// </summary>
         internal ListViewColumnSorter listColumnSorter = new ListViewColumnSorter();
         /// <summary>
@@ -41,7 +41,6 @@ namespace ramen
             RegisterColumnTexts["Memo"] = "memo";
             RegisterColumnTexts["RefNumber"] = "ref";
 
-            listRegister.ListViewItemSorter = listColumnSorter;
             listColumnSorter.RegisterListView(listRegister);
         }
 

@@ -139,6 +139,9 @@ namespace ColumnSorter
                 }
             }
             // Sort runs even when the view is unregistered. It then uses an all-equal comparison.
+            // Until the first click no sorter is attached: Mono sorts on every insert with an
+            // unstable sort, which would shuffle rows that compare equal.
+            myListView.ListViewItemSorter = this;
             myListView.Sort();
         }
 
