@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -32,35 +33,59 @@ namespace ramen.Tests
             main.Dispose();
         }
 
+        private static readonly List<Pending> answers = new List<Pending>();
+        private static Timer timer;
+        private static Form lastAnswered;
+        private static int unanswered;
+
+        /// <summary>
+        /// An answer waiting for its dialog; disposing it drops it if no dialog came.
+        /// </summary>
+        internal class Pending : IDisposable
+        {
+            internal Func<Form, DialogResult> Answer;
+            public void Dispose() { answers.Remove(this); }
+        }
+
         /// <summary>
         /// The next modal dialog that opens is handed to <paramref name="answer"/>, which may fill it
-        /// in; the dialog then closes with the result it returns.
+        /// in; the dialog then closes with the result it returns. Answers are used in the order given.
         /// </summary>
-        internal static Timer Answer(Func<Form, DialogResult> answer)
+        internal static Pending Answer(Func<Form, DialogResult> answer)
         {
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate
+            Pending pending = new Pending { Answer = answer };
+            answers.Add(pending);
+            if (timer == null)
             {
-                foreach (Form f in Application.OpenForms)
+                timer = new Timer();
+                timer.Interval = 50;
+                timer.Tick += delegate
                 {
-                    if (f.Modal && f.Visible)
+                    foreach (Form f in Application.OpenForms)
                     {
-                        timer.Stop();
-                        timer.Dispose();
-                        f.DialogResult = answer(f);
-                        return;
+                        if (f.Modal && f.Visible && f != lastAnswered)
+                        {
+                            // A dialog that no test answers is cancelled after 10 s instead of
+                            // hanging the run.
+                            if (answers.Count == 0 && (unanswered += timer.Interval) < 10000) return;
+                            Func<Form, DialogResult> next = answers.Count > 0 ? answers[0].Answer : (x => DialogResult.Cancel);
+                            if (answers.Count > 0) answers.RemoveAt(0);
+                            unanswered = 0;
+                            lastAnswered = f;
+                            f.DialogResult = next(f);
+                            return;
+                        }
                     }
-                }
-            };
-            timer.Start();
-            return timer;
+                };
+                timer.Start();
+            }
+            return pending;
         }
 
         /// <summary>
         /// Answers the next prompt by typing <paramref name="text"/> into its text box and pressing OK.
         /// </summary>
-        internal static Timer AnswerText(string text)
+        internal static Pending AnswerText(string text)
         {
             return Answer(f =>
             {
@@ -69,6 +94,33 @@ namespace ramen.Tests
                     if (c is TextBox) c.Text = text;
                 }
                 return DialogResult.OK;
+            });
+        }
+
+        /// <summary>
+        /// Answers the next file dialog as a user does: types the folder and the quoted file names
+        /// into its file name box and presses its Open or Save button.
+        /// </summary>
+        internal static Pending AnswerFile(string folder, params string[] names)
+        {
+            return Answer(f =>
+            {
+                Control label = null, fileName = null;
+                Button accept = null;
+                foreach (Control c in f.Controls)
+                {
+                    if (c.Text == "File name:") label = c;
+                    if (c is Button && (c.Text == "Open" || c.Text == "Save")) accept = (Button)c;
+                }
+                foreach (Control c in f.Controls)
+                {
+                    if (c is ComboBox && c.Top == label.Top) fileName = c;
+                }
+                fileName.Text = folder;
+                accept.PerformClick();
+                fileName.Text = names.Length == 1 ? names[0] : "\"" + string.Join("\" \"", names) + "\"";
+                accept.PerformClick();
+                return f.DialogResult;
             });
         }
 
@@ -103,10 +155,9 @@ namespace ramen.Tests
         {
             foreach (string name in names)
             {
-                using (Timer prompt = Answer(f => DialogResult.OK))
+                using (Answer(f => DialogResult.OK))
                 {
                     main.controller.Project.IntegrateOfxFile(new OFXFile(Data(name)), name);
-                    prompt.Stop();
                 }
             }
             main.controller.ViewRefreshAll();
