@@ -14,10 +14,13 @@ namespace ramen.Tests
     /// </summary>
     internal static class Harness
     {
-        internal static FormMain StartProgram()
+        internal static FormMain StartProgram(bool resetSettings = true)
         {
-            Properties.Settings.Default.Reset();
-            Properties.SettingsPlot.Default.Reset();
+            if (resetSettings)
+            {
+                Properties.Settings.Default.Reset();
+                Properties.SettingsPlot.Default.Reset();
+            }
             RegistrationHandler.UpdateRegistrationFromKey(Properties.Settings.Default.RegistrationKey);
             FormMain main = new FormMain();
             main.Show();
@@ -83,6 +86,57 @@ namespace ramen.Tests
         }
 
         /// <summary>
+        /// Clicks a menu item of the main window, e.g. Menu(main, "Tools", "Options...").
+        /// </summary>
+        internal static void Menu(FormMain main, params string[] path)
+        {
+            ToolStripItemCollection items = main.MainMenuStrip.Items;
+            ToolStripMenuItem item = null;
+            foreach (string text in path)
+            {
+                item = null;
+                foreach (ToolStripItem candidate in items)
+                {
+                    if (candidate.Text == text) item = (ToolStripMenuItem)candidate;
+                }
+                items = item.DropDownItems;
+            }
+            item.PerformClick();
+        }
+
+        /// <summary>
+        /// Presses the dialog's button that shows <paramref name="text"/>, as a user clicks it.
+        /// </summary>
+        internal static DialogResult Press(Form dialog, string text)
+        {
+            foreach (Control c in All(dialog))
+            {
+                if (c is Button && c.Text == text) ((Button)c).PerformClick();
+            }
+            return dialog.DialogResult;
+        }
+
+        internal static List<Control> All(Control root)
+        {
+            List<Control> all = new List<Control>();
+            foreach (Control c in root.Controls)
+            {
+                all.Add(c);
+                all.AddRange(All(c));
+            }
+            return all;
+        }
+
+        /// <summary>
+        /// Clicks a column header of a list, as a user does.
+        /// </summary>
+        internal static void ClickColumn(ListView list, int column)
+        {
+            typeof(ListView).GetMethod("OnColumnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(list, new object[] { new ColumnClickEventArgs(column) });
+        }
+
+        /// <summary>
         /// Answers the next prompt by typing <paramref name="text"/> into its text box and pressing OK.
         /// </summary>
         internal static Pending AnswerText(string text)
@@ -98,8 +152,8 @@ namespace ramen.Tests
         }
 
         /// <summary>
-        /// Answers the next file dialog as a user does: types the folder and the quoted file names
-        /// into its file name box and presses its Open or Save button.
+        /// Answers the next file dialog as a user does: types the file's path (or the folder, then
+        /// the quoted file names) into its file name box and presses its Open or Save button.
         /// </summary>
         internal static Pending AnswerFile(string folder, params string[] names)
         {
@@ -116,9 +170,16 @@ namespace ramen.Tests
                 {
                     if (c is ComboBox && c.Top == label.Top) fileName = c;
                 }
-                fileName.Text = folder;
-                accept.PerformClick();
-                fileName.Text = names.Length == 1 ? names[0] : "\"" + string.Join("\" \"", names) + "\"";
+                if (names.Length == 1)
+                {
+                    fileName.Text = Path.Combine(folder, names[0]);
+                }
+                else
+                {
+                    fileName.Text = folder;
+                    accept.PerformClick();
+                    fileName.Text = "\"" + string.Join("\" \"", names) + "\"";
+                }
                 accept.PerformClick();
                 return f.DialogResult;
             });

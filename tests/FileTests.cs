@@ -1,0 +1,184 @@
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ramen.Tests
+{
+    public class FileTests
+    {
+        private static string DataFolder { get { return Path.GetDirectoryName(Harness.Data("x")); } }
+
+        private static string TempProject()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "ramen-test-" + System.Guid.NewGuid().ToString("N") + ".xml");
+            return path;
+        }
+
+        [Fact]
+        public void ImportNamesNewAccountsAndMergesWithoutDuplicates()
+        {
+            FormMain main = Harness.StartProgram();
+            try
+            {
+                using (Harness.AnswerFile(DataFolder, "checking.ofx", "creditcard.ofx"))
+                using (Harness.AnswerText(""))
+                using (Harness.AnswerText("Household checking"))
+                using (Harness.Answer(f => DialogResult.OK))
+                {
+                    main.controller.ExecImportOFX();
+                }
+                ListView accounts = main.formAccountList.listAccounts;
+                Assert.Equal(3, accounts.Items.Count);
+                Assert.Equal("Household checking", accounts.Items[1].Text);
+                Assert.Equal(System.Drawing.Color.Red, accounts.Items[1].SubItems[1].ForeColor);
+                Assert.Equal("3 accounts", main.toolStripStatusLabel1.Text);
+                Assert.Equal("ramen - [New project file]*", main.Text);
+                Account checking = Harness.SelectAccount(main, "Household checking");
+                Assert.Equal(15, main.formRegister.listRegister.Items.Count);
+
+                // The two card payments are transfers, so the virtual account leaves them out.
+                Account virtualAccount = (Account)accounts.Items[0].Tag;
+                Assert.Equal(15 + 11 - 4, virtualAccount.Transactions.Count);
+
+                // The same statement again adds nothing and says so.
+                string warning = null;
+                using (Harness.AnswerFile(DataFolder, "checking.ofx"))
+                using (Harness.Answer(f => { warning = Harness.MessageText(f); return DialogResult.OK; }))
+                {
+                    main.controller.ExecImportOFX();
+                }
+                Assert.NotNull(warning);
+                Assert.Equal(15, checking.Transactions.Count);
+                Assert.Equal(3, accounts.Items.Count);
+            }
+            finally { Harness.Close(main); }
+        }
+
+        [Fact]
+        public void AFileThatIsNotOfxGivesAnErrorAndChangesNothing()
+        {
+            FormMain main = Harness.StartProgram();
+            try
+            {
+                string error = null;
+                using (Harness.AnswerFile(DataFolder, "notofx.ofx"))
+                using (Harness.Answer(f => { error = Harness.MessageText(f); return DialogResult.OK; }))
+                {
+                    main.controller.ExecImportOFX();
+                }
+                Assert.StartsWith("Couldn't read OFX file:", error);
+                Assert.Single(main.controller.Project.PAccountManager.Accounts);
+                Assert.False(main.controller.Project.IsDirty);
+            }
+            finally { Harness.Close(main); }
+        }
+
+        [Fact]
+        public void SaveAsThenOpenReadsTheProjectBack()
+        {
+            FormMain main = Harness.StartProgram();
+            string path = TempProject();
+            try
+            {
+                Harness.Import(main, "checking.ofx", "creditcard.ofx");
+                main.controller.Project.PNameTable["SUNRISE CAFE"] = "Cafe";
+                Account card = main.controller.Project.PAccountManager.Accounts[2];
+                card.AccountColorColor = System.Drawing.Color.FromArgb(255, 10, 20, 30);
+
+                using (Harness.AnswerFile(Path.GetDirectoryName(path), Path.GetFileName(path)))
+                using (Harness.Answer(f => DialogResult.Cancel))
+                {
+                    Assert.True(main.controller.ExecSaveProjectAs());
+                }
+                Assert.Equal("ramen - " + Path.GetFileName(path), main.Text);
+                Assert.Equal(path, Properties.Settings.Default.LastOpenedFile);
+
+                main.controller.ExecNewProject();
+                Assert.Single(main.controller.Project.PAccountManager.Accounts);
+
+                using (Harness.AnswerFile(Path.GetDirectoryName(path), Path.GetFileName(path)))
+                {
+                    main.controller.ExecOpenProject();
+                }
+                Project project = main.controller.Project;
+                Assert.Equal(3, project.PAccountManager.Accounts.Count);
+                Assert.Equal(15, project.PAccountManager.Accounts[1].Transactions.Count);
+                Assert.Equal(System.Drawing.Color.FromArgb(255, 10, 20, 30).ToArgb(), project.PAccountManager.Accounts[2].AccountColorColor.ToArgb());
+                Assert.Equal("Cafe", project.PNameTable.GetDisplayName("SUNRISE CAFE"));
+                Assert.NotNull(project.PCatTree.Find("Cafe", STN_NODETYPE.STN_NODE_FRIENDLYNAME));
+                Assert.False(project.IsDirty);
+            }
+            finally { Harness.Close(main); File.Delete(path); }
+        }
+
+        [Fact]
+        public void NewAndCloseAskToSaveUnsavedChangesFirst()
+        {
+            FormMain main = Harness.StartProgram();
+            try
+            {
+                Harness.Import(main, "checking.ofx");
+                string prompt = null;
+                using (Harness.Answer(f => { prompt = Harness.MessageText(f); return DialogResult.Cancel; }))
+                {
+                    main.controller.ExecNewProject();
+                }
+                Assert.StartsWith("Save current project first?", prompt);
+                Assert.Equal(2, main.controller.Project.PAccountManager.Accounts.Count);
+
+                using (Harness.Answer(f => DialogResult.No))
+                {
+                    main.controller.ExecCloseProject();
+                }
+                Assert.Single(main.controller.Project.PAccountManager.Accounts);
+                Assert.Equal("", Properties.Settings.Default.LastOpenedFile);
+                Assert.Equal("ramen - [New project file]", main.Text);
+            }
+            finally { Harness.Close(main); }
+        }
+
+        [Fact]
+        public void ReloadOnStartupReopensTheLastFile()
+        {
+            FormMain main = Harness.StartProgram();
+            string path = TempProject();
+            try
+            {
+                Harness.Import(main, "checking.ofx");
+                main.controller.Project.XmlFilename = path;
+                main.controller.Project.WriteToXML();
+            }
+            finally { Harness.Close(main); }
+
+            Properties.Settings.Default.ReloadOnStartup = true;
+            Properties.Settings.Default.LastOpenedFile = path;
+            main = Harness.StartProgram(false);
+            try
+            {
+                Assert.Equal(path, main.controller.Project.XmlFilename);
+                Assert.Equal(2, main.formAccountList.listAccounts.Items.Count);
+            }
+            finally { Harness.Close(main); File.Delete(path); }
+        }
+
+        [Fact]
+        public void ExitAsksToSaveUnsavedChangesFirst()
+        {
+            FormMain main = Harness.StartProgram();
+            Harness.Import(main, "checking.ofx");
+            using (Harness.Answer(f => DialogResult.Cancel))
+            {
+                Harness.Menu(main, "File", "Exit");
+            }
+            Assert.True(main.Visible);
+
+            using (Harness.Answer(f => DialogResult.No))
+            using (Harness.Answer(f => DialogResult.Cancel))
+            {
+                Harness.Menu(main, "File", "Exit");
+            }
+            Assert.False(main.Visible);
+            main.Dispose();
+        }
+    }
+}
