@@ -38,8 +38,8 @@ namespace ramen.Tests
 
         private static readonly List<Pending> answers = new List<Pending>();
         private static Timer timer;
-        private static Form lastAnswered;
         private static int unanswered;
+        private static readonly HashSet<Form> answered = new HashSet<Form>();
 
         /// <summary>
         /// An answer waiting for its dialog; disposing it drops it if no dialog came.
@@ -66,7 +66,7 @@ namespace ramen.Tests
                 {
                     foreach (Form f in Application.OpenForms)
                     {
-                        if (f.Modal && f.Visible && f != lastAnswered)
+                        if (f.Modal && f.Visible && !answered.Contains(f))
                         {
                             // A dialog that no test answers is cancelled after 10 s instead of
                             // hanging the run.
@@ -74,8 +74,21 @@ namespace ramen.Tests
                             Func<Form, DialogResult> next = answers.Count > 0 ? answers[0].Answer : (x => DialogResult.Cancel);
                             if (answers.Count > 0) answers.RemoveAt(0);
                             unanswered = 0;
-                            lastAnswered = f;
-                            f.DialogResult = next(f);
+                            // The dialog may be shown again later (the program keeps some): it is
+                            // a new question once it has been hidden.
+                            answered.Add(f);
+                            EventHandler hidden = null;
+                            hidden = delegate { if (!f.Visible) { answered.Remove(f); f.VisibleChanged -= hidden; } };
+                            f.VisibleChanged += hidden;
+                            try
+                            {
+                                f.DialogResult = next(f);
+                            }
+                            catch (Exception e)
+                            {
+                                Console.WriteLine("Answering " + f.Text + " failed: " + e);
+                                f.DialogResult = DialogResult.Cancel;
+                            }
                             return;
                         }
                     }
