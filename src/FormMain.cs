@@ -631,6 +631,7 @@ namespace ramen
         private ToolStripSeparator toolStripMenuItem28;
         private ToolStripSeparator toolStripMenuItem29;
         private ToolStripMenuItem cleanNameTableAndCategoryTreeToolStripMenuItem;
+        private ToolStripMenuItem debugOFXFileToolStripMenuItem;
         internal ToolStripMenuItem purchaseRamenNowToolStripMenuItem;
         private ToolStripMenuItem httpdralalorcomToolStripMenuItem;
 
@@ -720,6 +721,7 @@ namespace ramen
             this.optionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem29 = new System.Windows.Forms.ToolStripSeparator();
             this.cleanNameTableAndCategoryTreeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.debugOFXFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem26 = new System.Windows.Forms.ToolStripSeparator();
             this.registerRamenToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.purchaseRamenNowToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -1252,6 +1254,7 @@ namespace ramen
             this.optionsToolStripMenuItem,
             this.toolStripMenuItem29,
             this.cleanNameTableAndCategoryTreeToolStripMenuItem,
+            this.debugOFXFileToolStripMenuItem,
             this.toolStripMenuItem26,
             this.registerRamenToolStripMenuItem,
             this.purchaseRamenNowToolStripMenuItem});
@@ -1277,6 +1280,13 @@ namespace ramen
             this.cleanNameTableAndCategoryTreeToolStripMenuItem.Size = new System.Drawing.Size(270, 22);
             this.cleanNameTableAndCategoryTreeToolStripMenuItem.Text = "Clean name table and category tree...";
             this.cleanNameTableAndCategoryTreeToolStripMenuItem.Click += new System.EventHandler(this.Menu_Tools_Clean_Click);
+            // 
+            // debugOFXFileToolStripMenuItem
+            // 
+            this.debugOFXFileToolStripMenuItem.Name = "debugOFXFileToolStripMenuItem";
+            this.debugOFXFileToolStripMenuItem.Size = new System.Drawing.Size(270, 22);
+            this.debugOFXFileToolStripMenuItem.Text = "Debug OFX file...";
+            this.debugOFXFileToolStripMenuItem.Click += new System.EventHandler(this.Menu_Tools_DebugOFX_Click);
             // 
             // toolStripMenuItem26
             // 
