@@ -294,7 +294,7 @@ namespace ramen
                         color1.Add(color1[color1.Count - 1]);
                         color2.Add(color2[color2.Count - 1]);
 
-                        bi.Bar.Fill = new Fill(color2.ToArray(), 45);
+                        bi.Bar.Fill = new Fill(color2.ToArray(), 0); // GradientByZ reads the colours along a horizontal line
                         bi.Bar.Fill.Type = FillType.GradientByZ;
                         bi.Bar.Fill.RangeMin = 0;
                         bi.Bar.Fill.RangeMax = (double)color2.Count - 1;
@@ -1763,7 +1763,7 @@ namespace ramen
                 }
 
 
-                barItem.Bar.Fill = new Fill(gradientMarginals, 45.0f);
+                barItem.Bar.Fill = new Fill(gradientMarginals, 0); // GradientByZ reads the colours along a horizontal line
                 barItem.Bar.Fill.Type = FillType.GradientByZ;
                 barItem.Bar.Fill.RangeMin = 0;
                 barItem.Bar.Fill.RangeMax = (double)points.Count - 1;

@@ -498,7 +498,7 @@ namespace ramen
         Fill SemiTransparentFill(float x, Fill fill)
         {
             int alpha = Math.Min(Math.Max(0, (int)(256 * x)), 255);
-            Color[] colorList = (fill.Brush is System.Drawing.Drawing2D.LinearGradientBrush) ? ((System.Drawing.Drawing2D.LinearGradientBrush)fill.Brush).LinearColors : null;
+            Color[] colorList = (fill.Brush is System.Drawing.Drawing2D.LinearGradientBrush) ? ((System.Drawing.Drawing2D.LinearGradientBrush)fill.Brush).InterpolationColors.Colors : null;
             if (fill.Type == FillType.Brush && colorList != null && colorList.Length > 0)
             {
                 Color c1, c2;

@@ -26,6 +26,12 @@ namespace ramen.Tests
 
         internal static void Close(FormMain main)
         {
+            // The report animates for 0.5 s, from a timer that outlives the window; a tick after
+            // the window is gone would touch its disposed charts.
+            for (DateTime end = DateTime.Now.AddSeconds(0.6); DateTime.Now < end; System.Threading.Thread.Sleep(10))
+            {
+                Application.DoEvents();
+            }
             main.controller.Project.IsDirty = false;
             Answer(f => DialogResult.Cancel);
             main.Close();
