@@ -162,6 +162,26 @@ namespace ramen.Tests
         }
 
         [Fact]
+        public void OpenSampleProjectFillsTheListsAndTheTree()
+        {
+            // The program is started in its own folder, where the sample project lies.
+            string folder = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(Path.GetDirectoryName(DataFolder));
+            FormMain main = Harness.StartProgram();
+            try
+            {
+                Harness.Menu(main, "Help", "Open sample project");
+                Assert.Equal(3, main.formAccountList.listAccounts.Items.Count);
+                Assert.Equal(15, main.formNameTable.nameTable.Items.Count);
+                Assert.Equal(new[] { "Credits", "Expenses" }, new[] { main.formCatTree.multiTreeCategories.Nodes[0].Text, main.formCatTree.multiTreeCategories.Nodes[1].Text });
+                Assert.Equal(4, main.formCatTree.multiTreeCategories.Nodes[1].Nodes.Count);
+                Assert.NotEqual(0, main.formRegister.listRegister.Items.Count);
+                Assert.Equal("", Properties.Settings.Default.LastOpenedFile);
+            }
+            finally { Harness.Close(main); Directory.SetCurrentDirectory(folder); }
+        }
+
+        [Fact]
         public void ExitAsksToSaveUnsavedChangesFirst()
         {
             FormMain main = Harness.StartProgram();
