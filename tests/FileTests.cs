@@ -198,6 +198,7 @@ namespace ramen.Tests
                 Harness.Menu(main, "File", "Exit");
             }
             Assert.False(main.Visible);
+            Harness.StopAnimation(main);
             main.Dispose();
         }
     }

@@ -28,14 +28,19 @@ namespace ramen.Tests
             return main;
         }
 
+        /// <summary>
+        /// The report animates from a timer that would outlive the window and touch its disposed
+        /// charts in a later test; the program itself ends with its window.
+        /// </summary>
+        internal static void StopAnimation(FormMain main)
+        {
+            ((Timer)typeof(ReportPlotterAnimated).GetField("timer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .GetValue(main.controller.plotter)).Dispose();
+        }
+
         internal static void Close(FormMain main)
         {
-            // The report animates for 0.5 s, from a timer that outlives the window; a tick after
-            // the window is gone would touch its disposed charts.
-            for (DateTime end = DateTime.Now.AddSeconds(0.6); DateTime.Now < end; System.Threading.Thread.Sleep(10))
-            {
-                Application.DoEvents();
-            }
+            StopAnimation(main);
             main.controller.Project.IsDirty = false;
             Answer(f => DialogResult.Cancel);
             main.Close();
