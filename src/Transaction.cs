@@ -37,14 +37,13 @@ namespace ramen
         }
 
         /// <summary>
-        /// The setter ignores its value, so the type read back from OFX stays TYPE_Unknown unless
-        /// TransactionType is set directly.
+        /// The enum member's name, as the project file stores it.
         /// </summary>
         [OFX("ttype")]
         public string TransactionTypeString
         {
             get { return this.transactionType.ToString(); }
-            set { }
+            set { this.transactionType = (TransactionType)Enum.Parse(typeof(TransactionType), value); }
         }
 
         // for external code access. Marshalling OFX types is awkward!

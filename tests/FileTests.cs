@@ -103,6 +103,7 @@ namespace ramen.Tests
                 Project project = main.controller.Project;
                 Assert.Equal(3, project.PAccountManager.Accounts.Count);
                 Assert.Equal(15, project.PAccountManager.Accounts[1].Transactions.Count);
+                Assert.Equal(TransactionType.TYPE_DirectDeposit, project.PAccountManager.Accounts[1].Transactions[0].TransactionType);
                 Assert.Equal(System.Drawing.Color.FromArgb(255, 10, 20, 30).ToArgb(), project.PAccountManager.Accounts[2].AccountColorColor.ToArgb());
                 Assert.Equal("Cafe", project.PNameTable.GetDisplayName("SUNRISE CAFE"));
                 Assert.NotNull(project.PCatTree.Find("Cafe", STN_NODETYPE.STN_NODE_FRIENDLYNAME));
