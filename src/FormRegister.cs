@@ -147,6 +147,9 @@ namespace ramen
 
         private void contextMenuStripRegister_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
+            // Closed before the action runs, as the other panels do, so that Mono does not leave
+            // the menu open over the dialog the action shows; a transaction's details stay open.
+            if (!((ToolStripMenuItem)e.ClickedItem).HasDropDownItems) contextMenuStripRegister.Close();
             // Remembers whether the controller declined the clicked item.
             cancelCMClose = (controller.ExecContextMenuRegisterItem(e.ClickedItem) == false);
         }
@@ -248,6 +251,7 @@ namespace ramen
         {
             if (e.ClickedItem.Name == "RegisterHeaderCM_ChooseColumns")
             {
+                contextMenuStripRegisterHeader.Close();
                 using (FormListViewColumnEditor f = new FormListViewColumnEditor())
                 {
                     ColumnHeader[] headers = GetOrderedHeaders(listRegister);
