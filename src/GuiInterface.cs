@@ -1599,6 +1599,9 @@ namespace ramen
                             project.PAccountManager.UpdateVirtualAccounts();
                             ViewRefreshAccountList();
                             UpdateSelectedAccount();
+                            // Mono raises no selection change when the list is cleared, so the
+                            // register of the deleted account is cleared here.
+                            ViewRefreshRegister();
                             ViewRefreshReport();
                             ViewRefreshTitleBar();
                             ViewRefreshStatusBar();

@@ -32,13 +32,17 @@ namespace InputBox
 
             buttonOK.Text = "OK";
             buttonOK.DialogResult = DialogResult.OK;
-            buttonOK.Location = new Point(answerRequired ? 393 : 312, textBox.Bottom + 12);
+            buttonOK.Location = new Point(312, textBox.Bottom + 12);
             buttonCancel.Text = "Cancel";
             buttonCancel.DialogResult = DialogResult.Cancel;
             buttonCancel.Location = new Point(393, buttonOK.Top);
-            // When an answer is required there is nothing to cancel: the caller asks again
-            // until it gets a non-empty answer.
-            buttonCancel.Visible = !answerRequired;
+            if (answerRequired)
+            {
+                // OK takes only a non-empty answer; Cancel still answers "", and the caller
+                // asks again where it needs a name.
+                buttonOK.Enabled = defaultText.Trim() != "";
+                textBox.TextChanged += delegate { buttonOK.Enabled = textBox.Text.Trim() != ""; };
+            }
 
             AcceptButton = buttonOK;
             CancelButton = buttonCancel;
@@ -55,7 +59,7 @@ namespace InputBox
         }
 
         /// <summary>
-        /// With answerRequired the dialog offers no Cancel; closing it still answers "".
+        /// With answerRequired, OK is only offered while the text is not blank.
         /// </summary>
         public static string InputBox(string prompt, string title, string defaultText, bool answerRequired)
         {

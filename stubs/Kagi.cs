@@ -51,7 +51,6 @@ namespace kagi
         public string ConnectFailureURL, ProductDbName, ProductPartNo, ProductSupplierSKU, ProductVersion;
         public string SupplierEMail, SupplierID, SupplierName, SupplierURL, TransactFailureURL;
         public List<string> ProductName = new List<string>();
-        private List<string> prices = new List<string>();
 
         // What an order would hand back; no order is ever taken here, so they stay empty.
         public string TestOrder = "", TransactionID = "", TransactionKey = "", UserName = "", LicenseKey = "", OrderXML = "";
@@ -66,7 +65,6 @@ namespace kagi
 
         public void AddPrice(string currency, double price, string text)
         {
-            prices.Add(string.Format("{0} {1:0.00} {2}", currency, price, text).Trim());
         }
 
         /// <summary>
@@ -76,8 +74,7 @@ namespace kagi
         public bool ExecuteModal(IntPtr owner)
         {
             Raise(krmStatusCodes.KRM_STAT_BEGIN_ORDER_WIZARD, 0, "");
-            MessageBox.Show(string.Format("Ordering {0} ({1}) is not available from this build: no order was placed and nothing was charged.",
-                string.Join(", ", ProductName.ToArray()), string.Join(", ", prices.ToArray())), "Purchase");
+            MessageBox.Show("Ordering is not available from this build: no order was placed and nothing was charged.", "Purchase");
             Raise(krmStatusCodes.KRM_STAT_USER_CANCELED, 0, "");
             LastError = krmError.KRM_ERR_USER_CANCELED;
             return false;

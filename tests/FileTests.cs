@@ -21,7 +21,8 @@ namespace ramen.Tests
             try
             {
                 using (Harness.AnswerFile(DataFolder, "checking.ofx", "creditcard.ofx"))
-                using (Harness.AnswerText(""))
+                // A new account's name is asked again until one is given.
+                using (Harness.Answer(f => DialogResult.Cancel))
                 using (Harness.AnswerText("Household checking"))
                 using (Harness.Answer(f => DialogResult.OK))
                 {

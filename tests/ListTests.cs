@@ -75,6 +75,7 @@ namespace ramen.Tests
                 }
                 Assert.Equal(2, main.formAccountList.listAccounts.Items.Count);
                 Assert.Equal("2 accounts", main.toolStripStatusLabel1.Text);
+                Assert.Empty(main.formRegister.listRegister.Items);
                 Account virtualAccount = main.controller.Project.PAccountManager.Accounts[0];
                 Assert.Equal(15, virtualAccount.Transactions.Count);
             }
