@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -35,6 +36,29 @@ namespace ramen.Tests
                 Assert.True(main.formNameTable.nameTable.Items.Count > 10);
             }
             finally { Harness.Close(main); }
+        }
+
+        [Fact]
+        public void SavedSettingsAreReadBackAtTheNextStart()
+        {
+            // As at the first start: no saved settings yet.
+            foreach (string file in System.IO.Directory.GetFiles(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "user.config", System.IO.SearchOption.AllDirectories))
+            {
+                if (file.Contains("ramen.Tests")) System.IO.File.Delete(file);
+            }
+            Properties.Settings settings = Properties.Settings.Default;
+            settings.Reload();
+            settings.RegisterColumns.Clear();
+            settings.RegisterColumns.Add("Name");
+            settings.RegisterColumns.Add("AmountString");
+            settings.ReloadOnStartup = true;
+            settings.Save();
+
+            settings.Reload();
+            Assert.Equal("Sample/ramen_sample.xml", settings.SampleProjectPath);
+            Assert.Equal(new[] { "Name", "AmountString" }, settings.RegisterColumns.Cast<string>());
+            Assert.True(settings.ReloadOnStartup);
+            settings.Reset();
         }
 
         [Fact]
