@@ -45,12 +45,15 @@ namespace ramen.Tests
         private static void Menu(FormMain main, MultiTree.MultiTree tree, string item, string answer, params TreeNode[] selected)
         {
             tree.SelectedNodes = selected.ToList();
-            Harness.Answer(f =>
+            // Some items ask nothing (an empty category is deleted at once); the answer is then dropped.
+            using (Harness.Answer(f =>
             {
                 if (answer != null) f.Controls.OfType<TextBox>().First().Text = answer;
                 return DialogResult.OK;
-            });
-            main.controller.ExecContextMenuCatTreeItem(tree, tree.ContextMenuStrip.Items[item]);
+            }))
+            {
+                main.controller.ExecContextMenuCatTreeItem(tree, tree.ContextMenuStrip.Items[item]);
+            }
         }
 
         [Fact]

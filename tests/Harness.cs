@@ -42,8 +42,12 @@ namespace ramen.Tests
         {
             StopAnimation(main);
             main.controller.Project.IsDirty = false;
-            Answer(f => DialogResult.Cancel);
-            main.Close();
+            // The evaluation notice may not come (it shows at most every 10 s), so an unused
+            // answer is dropped rather than left for the next test's dialog.
+            using (Answer(f => DialogResult.Cancel))
+            {
+                main.Close();
+            }
             main.Dispose();
         }
 
