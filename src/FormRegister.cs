@@ -193,27 +193,7 @@ namespace ramen
             }
         }
 
-        private delegate bool EnumWinCallBack(IntPtr hwnd, IntPtr lParam);
-
         private Rectangle _headerRect;
-
-        /// <summary>
-        /// Returning false stops enumeration after the first child window; on failure the rectangle
-        /// becomes empty so no click is treated as a header click.
-        /// </summary>
-        private bool EnumWindowCallBack(IntPtr hwnd, IntPtr lParam)
-        {
-            RECT rect;
-
-            if (!GetWindowRect(hwnd, out rect))
-            {
-                _headerRect = Rectangle.Empty;
-                return false;
-            }
-
-            _headerRect = new Rectangle(rect.Left, rect.Top, rect.Right - rect.Left, rect.Bottom - rect.Top);
-            return false;
-        }
 
         /// <summary>
         /// Indexes columns by DisplayIndex so the result follows the order the user dragged them
@@ -227,20 +207,6 @@ namespace ramen
                 result[column.DisplayIndex] = column;
             }
             return result;
-        }
-
-        [System.Runtime.InteropServices.DllImport("user32.Dll")]
-        private static extern int EnumChildWindows(IntPtr hWndParent, EnumWinCallBack callBackFunc, IntPtr lParam);
-
-        [System.Runtime.InteropServices.DllImport("user32.dll")]
-        private static extern bool GetWindowRect(IntPtr hWnd, out RECT lpRect);
-
-        private struct RECT
-        {
-            public int Left;        // x position of upper-left corner
-            public int Top;         // y position of upper-left corner
-            public int Right;       // x position of lower-right corner
-            public int Bottom;      // y position of lower-right corner
         }
 
         private void contextMenuStripRegister_Closing(object sender, ToolStripDropDownClosingEventArgs e)
