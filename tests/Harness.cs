@@ -18,10 +18,14 @@ namespace ramen.Tests
         {
             if (resetSettings)
             {
+                // Mono's Reset keeps the saved values while no setting has been read yet in the process.
+                object read = Properties.Settings.Default.ReloadOnStartup;
+                read = Properties.SettingsPlot.Default.ReportBarNotPie;
                 Properties.Settings.Default.Reset();
                 Properties.SettingsPlot.Default.Reset();
             }
             RegistrationHandler.UpdateRegistrationFromKey(Properties.Settings.Default.RegistrationKey);
+            Watch();
             FormMain main = new FormMain();
             main.Show();
             Application.DoEvents();
@@ -73,6 +77,17 @@ namespace ramen.Tests
         {
             Pending pending = new Pending { Answer = answer };
             answers.Add(pending);
+            Watch();
+            return pending;
+        }
+
+        /// <summary>
+        /// Starts the timer that answers dialogs. Mono ticks a timer only in the message loop of the
+        /// thread that started it, and a test may run on another thread than the test before it, so
+        /// each start binds it to the current thread.
+        /// </summary>
+        private static void Watch()
+        {
             if (timer == null)
             {
                 timer = new Timer();
@@ -104,13 +119,15 @@ namespace ramen.Tests
                                 Console.WriteLine("Answering " + f.Text + " failed: " + e);
                                 f.DialogResult = DialogResult.Cancel;
                             }
+                            // A dialog that the answer left open is cancelled after 10 s, as above.
+                            if (f.DialogResult == DialogResult.None) answered.Remove(f);
                             return;
                         }
                     }
                 };
-                timer.Start();
             }
-            return pending;
+            timer.Stop();
+            timer.Start();
         }
 
         /// <summary>
