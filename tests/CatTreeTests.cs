@@ -31,13 +31,6 @@ namespace ramen.Tests
             return (SimpleTreeNode)tn.Tag;
         }
 
-        private static FormMain StartWithImport()
-        {
-            FormMain main = Harness.StartProgram();
-            Harness.Import(main, "checking.ofx", "creditcard.ofx");
-            return main;
-        }
-
         /// <summary>
         /// Selects the nodes and runs a context menu item of FormCatTree, typing answer into its
         /// input box, or just confirming its dialog when answer is null.
@@ -59,7 +52,7 @@ namespace ramen.Tests
         [Fact]
         public void ImportPutsNamesUnderUnknownAndDefaultCategoriesRight()
         {
-            FormMain main = StartWithImport();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
                 TreeNode unknown = main.formCatTree.multiTreeUnknown.Nodes.Cast<TreeNode>().Single();
@@ -74,7 +67,7 @@ namespace ramen.Tests
         [Fact]
         public void NewRenameAndDeleteCategoriesFromTheContextMenu()
         {
-            FormMain main = StartWithImport();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
                 FormCatTree form = main.formCatTree;
@@ -106,7 +99,7 @@ namespace ramen.Tests
         [Fact]
         public void DropRules()
         {
-            FormMain main = StartWithImport();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
                 GuiInterface c = main.controller;
@@ -150,7 +143,7 @@ namespace ramen.Tests
         [Fact]
         public void MovesStayAfterSavingAndReopening()
         {
-            FormMain main = StartWithImport();
+            FormMain main = Harness.StartWithBothAccounts();
             string file = Path.GetTempFileName();
             try
             {
@@ -184,7 +177,7 @@ namespace ramen.Tests
         [Fact]
         public void ChangeFriendlyNameRenamesTreeRegisterAndNameTable()
         {
-            FormMain main = StartWithImport();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
                 MultiTree.MultiTree left = main.formCatTree.multiTreeUnknown;
@@ -205,7 +198,7 @@ namespace ramen.Tests
         [Fact]
         public void FriendlyNodesMergeAndSplitAsNamesShareThem()
         {
-            FormMain main = StartWithImport();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
                 MultiTree.MultiTree left = main.formCatTree.multiTreeUnknown;
@@ -236,7 +229,7 @@ namespace ramen.Tests
         [Fact]
         public void EditColorRecoloursTreeRegisterAndNameTable()
         {
-            FormMain main = StartWithImport();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
                 MultiTree.MultiTree left = main.formCatTree.multiTreeUnknown;
@@ -261,7 +254,7 @@ namespace ramen.Tests
         [Fact]
         public void SelectionFollowsBetweenTreeRegisterAndNameTable()
         {
-            FormMain main = StartWithImport();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
                 MultiTree.MultiTree left = main.formCatTree.multiTreeUnknown;

@@ -33,6 +33,16 @@ namespace ramen.Tests
         }
 
         /// <summary>
+        /// The program started with both statements of tests/data imported.
+        /// </summary>
+        internal static FormMain StartWithBothAccounts()
+        {
+            FormMain main = StartProgram();
+            Import(main, "checking.ofx", "creditcard.ofx");
+            return main;
+        }
+
+        /// <summary>
         /// The report animates from a timer that would outlive the window and touch its disposed
         /// charts in a later test; the program itself ends with its window.
         /// </summary>
@@ -135,6 +145,14 @@ namespace ramen.Tests
         /// </summary>
         internal static void Menu(FormMain main, params string[] path)
         {
+            MenuItem(main, path).PerformClick();
+        }
+
+        /// <summary>
+        /// A menu item of the main window, found by the texts on its path.
+        /// </summary>
+        internal static ToolStripMenuItem MenuItem(FormMain main, params string[] path)
+        {
             ToolStripItemCollection items = main.MainMenuStrip.Items;
             ToolStripMenuItem item = null;
             foreach (string text in path)
@@ -146,7 +164,7 @@ namespace ramen.Tests
                 }
                 items = item.DropDownItems;
             }
-            item.PerformClick();
+            return item;
         }
 
         /// <summary>

@@ -5,13 +5,6 @@ namespace ramen.Tests
 {
     public class ListTests
     {
-        private static FormMain StartWithBothAccounts()
-        {
-            FormMain main = Harness.StartProgram();
-            Harness.Import(main, "checking.ofx", "creditcard.ofx");
-            return main;
-        }
-
         private static ToolStripItem AccountItem(FormMain main, string name)
         {
             main.controller.OpenContextMenuAccountList(null, null);
@@ -21,7 +14,7 @@ namespace ramen.Tests
         [Fact]
         public void SelectingAnAccountShowsItsRegister()
         {
-            FormMain main = StartWithBothAccounts();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
                 Harness.SelectAccount(main, "Example Bank (Credit card)");
@@ -36,7 +29,7 @@ namespace ramen.Tests
         [Fact]
         public void RenameTakesTheNewNameAndCancelKeepsTheOld()
         {
-            FormMain main = StartWithBothAccounts();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
                 Account card = Harness.SelectAccount(main, "Example Bank (Credit card)");
@@ -61,7 +54,7 @@ namespace ramen.Tests
         [Fact]
         public void DeleteRemovesARealAccountButNotTheVirtualOne()
         {
-            FormMain main = StartWithBothAccounts();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
                 Harness.SelectAccount(main, "Virtual account");
@@ -85,7 +78,7 @@ namespace ramen.Tests
         [Fact]
         public void ChangeColorRecoloursTheAccount()
         {
-            FormMain main = StartWithBothAccounts();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
                 Account card = Harness.SelectAccount(main, "Example Bank (Credit card)");
@@ -109,7 +102,7 @@ namespace ramen.Tests
         [Fact]
         public void ColumnHeadersSortTheLists()
         {
-            FormMain main = StartWithBothAccounts();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
                 ListView accounts = main.formAccountList.listAccounts;
@@ -130,7 +123,7 @@ namespace ramen.Tests
         [Fact]
         public void NameTableAssignsAndRevertsFriendlyNames()
         {
-            FormMain main = StartWithBothAccounts();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
                 ListView names = main.formNameTable.nameTable;

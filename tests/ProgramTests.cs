@@ -27,10 +27,9 @@ namespace ramen.Tests
         [Fact]
         public void ImportFillsAccountsNamesAndTree()
         {
-            FormMain main = Harness.StartProgram();
+            FormMain main = Harness.StartWithBothAccounts();
             try
             {
-                Harness.Import(main, "checking.ofx", "creditcard.ofx");
                 Assert.Equal(3, main.formAccountList.listAccounts.Items.Count);
                 Assert.Equal("3 accounts", main.toolStripStatusLabel1.Text);
                 Assert.True(main.formNameTable.nameTable.Items.Count > 10);

@@ -7,8 +7,7 @@ namespace ramen.Tests
     {
         private static FormMain StartWithCheckingSelected(out Account checking)
         {
-            FormMain main = Harness.StartProgram();
-            Harness.Import(main, "checking.ofx", "creditcard.ofx");
+            FormMain main = Harness.StartWithBothAccounts();
             checking = Harness.SelectAccount(main, "Example Bank (Checking)");
             return main;
         }

@@ -22,13 +22,8 @@ namespace ramen.Tests
         /// </summary>
         private static FormMain Start()
         {
-            FormMain main = Harness.StartProgram();
-            Harness.Import(main, "checking.ofx", "creditcard.ofx");
-            foreach (ListViewItem item in main.formAccountList.listAccounts.Items)
-            {
-                item.Selected = item.Text == "Example Bank (Checking)";
-            }
-            Pump(0);
+            FormMain main = Harness.StartWithBothAccounts();
+            Harness.SelectAccount(main, "Example Bank (Checking)");
             return main;
         }
 
@@ -63,11 +58,7 @@ namespace ramen.Tests
 
         private static ToolStripMenuItem Menu(FormMain main, string text)
         {
-            foreach (ToolStripItem item in ((ToolStripMenuItem)main.MainMenuStrip.Items[2]).DropDownItems)
-            {
-                if (item.Text == text) return (ToolStripMenuItem)item;
-            }
-            throw new ArgumentException(text);
+            return Harness.MenuItem(main, "Report", text);
         }
 
         private static void Mouse(Control c, string what, MouseButtons button, Point p, int delta = 0)
