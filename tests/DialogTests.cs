@@ -69,5 +69,24 @@ namespace ramen.Tests
             }
             finally { Harness.Close(main); }
         }
+
+        [Fact]
+        public void AboutOpensModalAndClosesOnOk()
+        {
+            FormMain main = Harness.StartProgram();
+            try
+            {
+                Form about = null;
+                DialogResult result = DialogResult.None;
+                using (Harness.Answer(f => { about = f; return result = Harness.Press(f, "OK"); }))
+                {
+                    Harness.Menu(main, "Help", "About");
+                }
+                Assert.IsType<FormSplash>(about);
+                Assert.Equal(DialogResult.OK, result);
+                Assert.False(about.Visible);
+            }
+            finally { Harness.Close(main); }
+        }
     }
 }

@@ -121,5 +121,38 @@ namespace ramen.Tests
             }
             finally { Harness.Close(main); }
         }
+
+        [Fact]
+        public void DebugOfxFileShowsTheFileAsTreeAndText()
+        {
+            FormMain main = Harness.StartProgram();
+            try
+            {
+                using (Harness.AnswerFile(System.IO.Path.GetDirectoryName(Harness.Data("x")), "creditcard.ofx"))
+                {
+                    Harness.Menu(main, "Tools", "Debug OFX file...");
+                }
+                using (DebugWindow debug = (DebugWindow)Application.OpenForms["DebugWindow"])
+                {
+                    Assert.True(debug.Visible);
+                    TreeNode messages = null;
+                    foreach (TreeNode node in debug.treeView1.Nodes)
+                    {
+                        if (node.Text.StartsWith("CREDITCARDMSGSRSV1")) messages = node;
+                    }
+                    Assert.Contains("ACCTID: 4000111122223333", TreeText(messages));
+                    Assert.Contains("ACCTID: 4000111122223333\r\n", debug.textBox1.Text);
+                    Assert.Contains("NAME: SUNRISE CAFE\r\n", debug.textBox1.Text);
+                }
+            }
+            finally { Harness.Close(main); }
+        }
+
+        private static string TreeText(TreeNode node)
+        {
+            string all = node.Text + "\n";
+            foreach (TreeNode child in node.Nodes) all += TreeText(child);
+            return all;
+        }
     }
 }
