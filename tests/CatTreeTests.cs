@@ -12,18 +12,9 @@ namespace ramen.Tests
         private const string Grocer = "GREENLEAF GROCERY #12";
         private const string Cafe = "SUNRISE CAFE";
 
-        private static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
-        {
-            foreach (TreeNode tn in nodes)
-            {
-                yield return tn;
-                foreach (TreeNode sub in All(tn.Nodes)) yield return sub;
-            }
-        }
-
         private static TreeNode Node(TreeView tree, string text)
         {
-            return All(tree.Nodes).First(tn => tn.Text == text);
+            return Harness.All(tree.Nodes).First(tn => tn.Text == text);
         }
 
         private static SimpleTreeNode Stn(TreeNode tn)
@@ -165,7 +156,7 @@ namespace ramen.Tests
                 Assert.Equal("Food", Node(right, Grocer).Parent.Text);
                 Assert.Equal("Expenses", Node(right, "Food").Parent.Text);
                 Assert.Equal("Credits", Node(right, Cafe).Parent.Text);
-                Assert.DoesNotContain(All(main.formCatTree.multiTreeUnknown.Nodes), tn => tn.Text == Grocer);
+                Assert.DoesNotContain(Harness.All(main.formCatTree.multiTreeUnknown.Nodes), tn => tn.Text == Grocer);
             }
             finally
             {

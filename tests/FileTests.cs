@@ -6,8 +6,6 @@ namespace ramen.Tests
 {
     public class FileTests
     {
-        private static string DataFolder { get { return Path.GetDirectoryName(Harness.Data("x")); } }
-
         private static string TempProject()
         {
             string path = Path.Combine(Path.GetTempPath(), "ramen-test-" + System.Guid.NewGuid().ToString("N") + ".xml");
@@ -20,7 +18,7 @@ namespace ramen.Tests
             FormMain main = Harness.StartProgram();
             try
             {
-                using (Harness.AnswerFile(DataFolder, "checking.ofx", "creditcard.ofx"))
+                using (Harness.AnswerFile(Harness.DataFolder, "checking.ofx", "creditcard.ofx"))
                 // A new account's name is asked again until one is given.
                 using (Harness.Answer(f => DialogResult.Cancel))
                 using (Harness.AnswerText("Household checking"))
@@ -43,7 +41,7 @@ namespace ramen.Tests
 
                 // The same statement again adds nothing and says so.
                 string warning = null;
-                using (Harness.AnswerFile(DataFolder, "checking.ofx"))
+                using (Harness.AnswerFile(Harness.DataFolder, "checking.ofx"))
                 using (Harness.Answer(f => { warning = Harness.MessageText(f); return DialogResult.OK; }))
                 {
                     main.controller.ExecImportOFX();
@@ -62,7 +60,7 @@ namespace ramen.Tests
             try
             {
                 string error = null;
-                using (Harness.AnswerFile(DataFolder, "notofx.ofx"))
+                using (Harness.AnswerFile(Harness.DataFolder, "notofx.ofx"))
                 using (Harness.Answer(f => { error = Harness.MessageText(f); return DialogResult.OK; }))
                 {
                     main.controller.ExecImportOFX();
@@ -168,7 +166,7 @@ namespace ramen.Tests
         {
             // The program is started in its own folder, where the sample project lies.
             string folder = Directory.GetCurrentDirectory();
-            Directory.SetCurrentDirectory(Path.GetDirectoryName(DataFolder));
+            Directory.SetCurrentDirectory(Path.GetDirectoryName(Harness.DataFolder));
             FormMain main = Harness.StartProgram();
             try
             {

@@ -191,6 +191,18 @@ namespace ramen.Tests
         }
 
         /// <summary>
+        /// The nodes of a tree, each followed by the nodes below it.
+        /// </summary>
+        internal static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode tn in nodes)
+            {
+                yield return tn;
+                foreach (TreeNode sub in All(tn.Nodes)) yield return sub;
+            }
+        }
+
+        /// <summary>
         /// Clicks a column header of a list, as a user does.
         /// </summary>
         internal static void ClickColumn(ListView list, int column)
@@ -266,9 +278,14 @@ namespace ramen.Tests
             return main.controller.SelectedAccount;
         }
 
+        internal static string DataFolder
+        {
+            get { return Path.Combine(Path.GetDirectoryName(new Uri(typeof(Harness).Assembly.CodeBase).LocalPath), "data"); }
+        }
+
         internal static string Data(string name)
         {
-            return Path.Combine(Path.GetDirectoryName(new Uri(typeof(Harness).Assembly.CodeBase).LocalPath), "data", name);
+            return Path.Combine(DataFolder, name);
         }
 
         /// <summary>

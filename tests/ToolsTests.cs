@@ -128,7 +128,7 @@ namespace ramen.Tests
             FormMain main = Harness.StartProgram();
             try
             {
-                using (Harness.AnswerFile(System.IO.Path.GetDirectoryName(Harness.Data("x")), "creditcard.ofx"))
+                using (Harness.AnswerFile(Harness.DataFolder, "creditcard.ofx"))
                 {
                     Harness.Menu(main, "Tools", "Debug OFX file...");
                 }
@@ -140,19 +140,12 @@ namespace ramen.Tests
                     {
                         if (node.Text.StartsWith("CREDITCARDMSGSRSV1")) messages = node;
                     }
-                    Assert.Contains("ACCTID: 4000111122223333", TreeText(messages));
+                    Assert.Contains(Harness.All(messages.Nodes), node => node.Text.Contains("ACCTID: 4000111122223333"));
                     Assert.Contains("ACCTID: 4000111122223333\r\n", debug.textBox1.Text);
                     Assert.Contains("NAME: SUNRISE CAFE\r\n", debug.textBox1.Text);
                 }
             }
             finally { Harness.Close(main); }
-        }
-
-        private static string TreeText(TreeNode node)
-        {
-            string all = node.Text + "\n";
-            foreach (TreeNode child in node.Nodes) all += TreeText(child);
-            return all;
         }
     }
 }
