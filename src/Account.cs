@@ -514,7 +514,9 @@ namespace ramen
             }
             else
             {
-                i0 = transactions.Count - 1;
+                // No zero point transaction: the ledger date is before every transaction, so the
+                // balance is the one before the first.
+                i0 = -1;
             }
             // sum downward; dates and trans ids are in ascending order 
             float f = zeropointBalance;
@@ -703,9 +705,9 @@ namespace ramen
                         segmentsOfCoverage[i0].t1 = t1; // if t1 is before the next start, all good
                     else
                     {
-                        // t1 is before something else farther over, so remove everything else to the right
+                        // t1 is in the gap before interval i1, so remove the intervals in between
                         // and insert t1 as the right bound
-                        segmentsOfCoverage.RemoveRange(i0 + 1, i1 - i0);
+                        segmentsOfCoverage.RemoveRange(i0 + 1, i1 - i0 - 1);
                         segmentsOfCoverage[i0].t1 = t1;
                     }
                 }

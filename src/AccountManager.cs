@@ -170,7 +170,7 @@ namespace ramen
                             {
                                 Account accountThatGave = null;
                                 int transIndex = -1;
-                                FindMatchingTransferTransaction(physicalAccounts[accountReceivedIndex], transReceivedIndex, allAccountsThatCanSend, out accountThatGave, out transIndex);
+                                FindMatchingTransferTransaction(physicalAccounts[accountReceivedIndex], transReceivedIndex, allAccountsThatCanSend, transactionPairsToCancel, out accountThatGave, out transIndex);
                                 if (accountThatGave != null) //found a transfer
                                 {
                                     transactionPairsToCancel.Add(new VirtualAccountInfo.TransactionPairToCancel(physicalAccounts[accountReceivedIndex], physicalAccounts[accountReceivedIndex].Transactions[transReceivedIndex],
@@ -247,7 +247,7 @@ namespace ramen
 
         // this will find transactions that occurred on days surrounding a transaction...and that may not actually be the "match",
         // but a match will be found
-        private void FindMatchingTransferTransaction(Account accountThatReceived, int transReceivedIndex, List<Account> accountsThatGive, out Account accountThatGave, out int transGaveIndex)
+        private void FindMatchingTransferTransaction(Account accountThatReceived, int transReceivedIndex, List<Account> accountsThatGive, List<VirtualAccountInfo.TransactionPairToCancel> pairsFound, out Account accountThatGave, out int transGaveIndex)
         {
             // Outputs stay null and -1 when no match is found, and callers check accountThatGave
             // for null.
@@ -277,7 +277,7 @@ namespace ramen
                         // The window is open at both ends. With a setting of 3, a gap of 2.9 days
                         // matches but exactly 3 days does not.
                         if (nearTimeSpan.TotalDays > -numDaysToSearchBefore && nearTimeSpan.TotalDays < numDaysToSearchAfter && 
-                            accountsThatGive[accountGaveIndex].Transactions[near].Amount == receivedAmount)
+                            accountsThatGive[accountGaveIndex].Transactions[near].Amount == receivedAmount && !IsPaired(pairsFound, accountsThatGive[accountGaveIndex], near))
                         {
                             accountThatGave = accountsThatGive[accountGaveIndex];
                             transGaveIndex = near;
@@ -298,6 +298,17 @@ namespace ramen
                     if (greater < accountsThatGive[accountGaveIndex].Transactions.Count)
                     {
                         greaterTimeDiff = -(receivedDataTimePosted - accountsThatGive[accountGaveIndex].Transactions[greater].DatePosted);
+                    }
+                    // The first neighbour on each side is held to the window as well.
+                    if (lesserTimeDiff.TotalDays > numDaysToSearchBefore)
+                    {
+                        lesser = -1;
+                        lesserTimeDiff = TimeSpan.MaxValue;
+                    }
+                    if (greaterTimeDiff.TotalDays > numDaysToSearchAfter)
+                    {
+                        greater = accountsThatGive[accountGaveIndex].Transactions.Count;
+                        greaterTimeDiff = TimeSpan.MaxValue;
                     }
 
                     while (lesser >= 0 || greater < accountsThatGive[accountGaveIndex].Transactions.Count)
@@ -350,9 +361,9 @@ namespace ramen
                             Console.WriteLine("should never ever get here!");
                         }
                         // Each step takes whichever neighbour is closer in time, so the first
-                        // transaction with the opposite amount found within the window wins, even
-                        // if a later-found one is the real match.
-                        if (accountsThatGive[accountGaveIndex].Transactions[near].Amount == receivedAmount)
+                        // unpaired transaction with the opposite amount found within the window
+                        // wins, even if a later-found one is the real match.
+                        if (accountsThatGive[accountGaveIndex].Transactions[near].Amount == receivedAmount && !IsPaired(pairsFound, accountsThatGive[accountGaveIndex], near))
                         {
                             accountThatGave = accountsThatGive[accountGaveIndex];
                             transGaveIndex = near;
@@ -361,6 +372,19 @@ namespace ramen
                     }
                 }
             }
+        }
+
+        // A giving transaction already paired with one deposit is not matched to another.
+        private static bool IsPaired(List<VirtualAccountInfo.TransactionPairToCancel> pairsFound, Account account, int transIndex)
+        {
+            foreach (VirtualAccountInfo.TransactionPairToCancel pair in pairsFound)
+            {
+                if (pair.accountThatGave == account.OfxAcctID && pair.transactionGave == account.Transactions[transIndex].TransID)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private int DumbBinarySearch(List<Transaction> transactions, double date)

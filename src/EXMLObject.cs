@@ -33,29 +33,31 @@ namespace ramen {
             settings.ConformanceLevel = ConformanceLevel.Fragment;
             settings.IgnoreWhitespace = true;
             settings.IgnoreComments = true;
-            XmlTextReader textReader;
-            if (StringAsXMLNotFilename) {
-                textReader = new XmlTextReader(text, XmlNodeType.Document, null);
-            } else {
-                textReader = new XmlTextReader(text);
-            }
             // External DTDs and entities are never fetched while parsing.
-            textReader.XmlResolver = null;
-            XmlReader reader = textReader;
-
-            reader.MoveToContent();
-
-            // Every top-level element is read into this same object, so attributes and children of
-            // all of them accumulate here.
-            while (!reader.EOF) {
-                XmlReader subreader = reader.ReadSubtree();
-                Constructor(subreader);
-                // Closing the subtree reader leaves this reader on that element's end, so Read
-                // moves past it.
-                reader.Read();
-                reader.MoveToContent();
+            settings.XmlResolver = null;
+            XmlReader reader;
+            if (StringAsXMLNotFilename) {
+                reader = XmlReader.Create(new System.IO.StringReader(text), settings);
+            } else {
+                reader = XmlReader.Create(text, settings);
             }
-            reader.Close();
+
+            try {
+                reader.MoveToContent();
+
+                // Every top-level element is read into this same object, so attributes and children of
+                // all of them accumulate here.
+                while (!reader.EOF) {
+                    XmlReader subreader = reader.ReadSubtree();
+                    Constructor(subreader);
+                    // Closing the subtree reader leaves this reader on that element's end, so Read
+                    // moves past it.
+                    reader.Read();
+                    reader.MoveToContent();
+                }
+            } finally {
+                reader.Close();
+            }
         }
 
         protected void Constructor(XmlReader reader) {

@@ -52,6 +52,7 @@ namespace ramen
             // The highlighted target is reset before anything else so it never stays marked, even
             // when the data is not a tree node.
             Option.SetItemColor(lastPendingDropNode, ITEMCOLORSCHEME.ITEMCOLORSCHEME_NORMAL);
+            lastPendingDropNode = null;
 
             if (e.Data.GetDataPresent("System.Windows.Forms.TreeNode", false))
             {

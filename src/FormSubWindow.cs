@@ -102,7 +102,10 @@ namespace ramen
                 {
                     if (listView.Columns[e.ColumnIndex].Width + delta > CurrentColumnMaxWidth)
                     {
+                        // A cancelled change raises no ColumnWidthChanged, so the drag is reset here.
                         e.Cancel = true;
+                        CurrentlyChangingColumn = -1;
+                        CurrentColumnMaxWidth = -1;
                         return;
                     }
                     else

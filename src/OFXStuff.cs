@@ -165,10 +165,9 @@ namespace ramen
 		{
 			Transaction tran = new Transaction();
 			tran.TransactionType = Parser.ConvertOFXAttributeToTransactionType(this.trnType);
-			// Convert.ToSingle uses the current culture, so an amount like "-12.50" relies on '.'
-			// being the decimal separator; a null or empty TRNAMT gives 0 or throws rather than
-			// being rejected.
-			tran.Amount = (float)Convert.ToSingle(this.trnAmt);
+			// OFX amounts use '.' as the decimal separator whatever the culture; a null or empty
+			// TRNAMT gives 0 or throws rather than being rejected.
+			tran.Amount = (float)Convert.ToSingle(this.trnAmt, System.Globalization.CultureInfo.InvariantCulture);
 			tran.Memo = this.memo;
 			tran.Name = this.name;
 			tran.DateTimePostedString = this.dtPosted;
@@ -319,10 +318,12 @@ namespace ramen
 					Utility.ConvertStringToDateTime(this.bankTranList.DtEnd));
 			}
 
-			// LedgerBal is used without a null check, so an account parsed with no LEDGERBAL
-			// aggregate throws here even though BankTranList is allowed to be absent.
-			account.LedgerDateString = this.ledgerBal.Dtasof;
-			account.LedgerBalanceString = this.ledgerBal.Balamt;
+			// LEDGERBAL is optional; without it the account keeps no ledger date and a zero balance.
+			if (this.ledgerBal != null)
+			{
+				account.LedgerDateString = this.ledgerBal.Dtasof;
+				account.LedgerBalanceString = Convert.ToSingle(this.ledgerBal.Balamt, System.Globalization.CultureInfo.InvariantCulture).ToString("R");
+			}
 			account.ConvertLedgerInfoToZeropointInfo();
 
 			return account;

@@ -73,9 +73,10 @@ namespace ramen
             xmlReaderSettings.IgnoreWhitespace = true;
             xmlReaderSettings.IgnoreComments = true;
             
+            XmlReader xmlReader = null;
             try
             {
-                XmlReader xmlReader = XmlReader.Create(xmlFilename);
+                xmlReader = XmlReader.Create(xmlFilename, xmlReaderSettings);
                 // The sections are read in the same order WriteToXML writes them.
                 // ReadToNextSibling only looks forward, so a reordered file would leave later
                 // sections unread.
@@ -110,6 +111,7 @@ namespace ramen
             }
             catch (Exception e)
             {
+                if (xmlReader != null) xmlReader.Close();
                 string s = String.Format("Unable to read project file:\n{0}\n\n", xmlFilename);
                 s += e.ToString();
                 MessageBox.Show(s, "Ramen");
@@ -596,11 +598,14 @@ namespace ramen
                 // 16x16 icon: the gradient fills pixels 1..13 and the black border spans 0..14,
                 // leaving the last row and column transparent.
                 System.Drawing.Bitmap b = new System.Drawing.Bitmap(xsize, ysize, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-                System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(b);
-                System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(
-                    new System.Drawing.Rectangle(1, 1, xsize - 3, ysize - 3), colorPair.color1, colorPair.color2, 45f, false);
-                g.FillRectangle(brush, 1, 1, xsize - 3, ysize - 3);
-                g.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black), 0, 0, xsize - 2, ysize - 2);
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(b))
+                using (System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(
+                    new System.Drawing.Rectangle(1, 1, xsize - 3, ysize - 3), colorPair.color1, colorPair.color2, 45f, false))
+                using (System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Black))
+                {
+                    g.FillRectangle(brush, 1, 1, xsize - 3, ysize - 3);
+                    g.DrawRectangle(pen, 0, 0, xsize - 2, ysize - 2);
+                }
                 this.imageList.Images.Add(b);
 
                 sortedColors.Add(colorPair, colors.Count - 1);

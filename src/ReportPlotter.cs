@@ -1557,12 +1557,15 @@ namespace ramen
                     {
                         List<string> subsliceNames = new List<string>();
                         List<float> subsliceAmounts = new List<float>();
+                        // The subslice fills follow the leading filler's, if there is one.
+                        int firstSubsliceFill = subsliceFills.Count;
                         CalculateSubSlices(slice, -1, blackNotRed, allocatorIndex, out subsliceNames, out subsliceAmounts);
 
                         for (int j = 0; j < subsliceNames.Count; j++)
                         {
                             // Abs keeps subslice values positive for the pie.
-                            PieItem pi = piePaneGhost.AddPieSlice(Math.Abs(subsliceAmounts[j]), subsliceFills[j].Color, subsliceFills[j].SecondaryValueGradientColor, 45.0f, 0.1, subsliceNames[j]);
+                            Fill fill = subsliceFills[firstSubsliceFill + j];
+                            PieItem pi = piePaneGhost.AddPieSlice(Math.Abs(subsliceAmounts[j]), fill.Color, fill.SecondaryValueGradientColor, 45.0f, 0.1, subsliceNames[j]);
 
                             pi.LabelDetail.FontSpec.Size = Properties.SettingsPlot.Default.LabelFontSize;
                             pi.LabelDetail.FontSpec.Fill = new Fill(Color.FromArgb(255, 224, 255), Color.FromArgb(255, 224, 64), 45.0f);

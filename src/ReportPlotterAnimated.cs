@@ -219,10 +219,9 @@ namespace ramen
                     defaultPositions[4*i+2] = ghostBarDefaultPositions[i].X + (float)barPane.GraphObjList[3*i].Location.Width / 2;
                     defaultPositions[4*i+3] = ghostBarDefaultPositions[i].Y - (float)barPane.GraphObjList[3*i].Location.Height;
 
-                    // nbars / 2 is integer division, so with an odd count the offsets are not
-                    // centred on zero. With 3 bars and spacing 1 the offsets are -0.5, 0.5 and
-                    // 1.5.
-                    float delta = (i + 0.5f - nbars / 2) * barSpacing;
+                    // The offsets are centred on zero. With 3 bars and spacing 1 they are -1, 0
+                    // and 1.
+                    float delta = (i + 0.5f - nbars / 2f) * barSpacing;
                     hoverPositions[4*i+0] = defaultPositions[4*i+0] + delta;
                     hoverPositions[4*i+1] = defaultPositions[4*i+1] + pieHeight;
                     hoverPositions[4*i+2] = ghostBarLabelsDefaultPositions[i].X + delta;

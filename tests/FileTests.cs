@@ -54,6 +54,75 @@ namespace ramen.Tests
         }
 
         [Fact]
+        public void ImportReadsEveryStatementOfAFileWithDottedAmountsUnderACommaCulture()
+        {
+            // Two statements in one file, the first with no ledger balance.
+            string path = Harness.OfxFile(
+                Harness.Statement(false, "555", "20260901", "20260930", null, "20260905 -12.50 C1"),
+                Harness.Statement(true, "4444", "20260901", "20260930", "-1234.56", "20260910 -34.25 K1"));
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            FormMain main = Harness.StartProgram();
+            try
+            {
+                using (Harness.Answer(f => DialogResult.OK))
+                using (Harness.Answer(f => DialogResult.OK))
+                {
+                    main.controller.Project.IntegrateOfxFile(new OFXFile(path), path);
+                }
+                System.Collections.Generic.List<Account> accounts = main.controller.Project.PAccountManager.Accounts;
+                Assert.Equal(3, accounts.Count);
+                Assert.Equal(-12.5f, accounts[1].Transactions[0].Amount);
+                Assert.Equal(-34.25f, accounts[2].Transactions[0].Amount);
+                Assert.Equal(-1234.56f, accounts[2].AccountBalance);
+            }
+            finally
+            {
+                Harness.Close(main);
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void ImportJoinsTheCoverageOfOverlappingStatements()
+        {
+            string[] paths = {
+                Harness.OfxFile(Harness.Statement(false, "555", "20260801", "20260810", "100", "20260805 -1 A")),
+                Harness.OfxFile(Harness.Statement(false, "555", "20260901", "20260910", "100", "20260905 -2 B")),
+                // From inside the first statement's dates to past the second's.
+                Harness.OfxFile(Harness.Statement(false, "555", "20260805", "20260920", "100", "20260915 -3 C")) };
+            FormMain main = Harness.StartProgram();
+            try
+            {
+                Harness.Import(main, paths);
+                Account account = main.controller.Project.PAccountManager.Accounts[1];
+                Assert.Equal(3, account.Transactions.Count);
+                Assert.Single(account.SegmentsOfCoverage);
+                Assert.Equal(new System.DateTime(2026, 9, 20).ToShortDateString(), main.formAccountList.listAccounts.Items[1].SubItems[1].Text);
+            }
+            finally { Harness.Close(main); foreach (string path in paths) File.Delete(path); }
+        }
+
+        [Fact]
+        public void VirtualAccountCancelsEachTransferOnceAndOnlyWithinTheWindow()
+        {
+            string[] paths = {
+                // Two deposits of 50 on one day, and one of 75 that no withdrawal near it matches.
+                Harness.OfxFile(Harness.Statement(false, "111", "20260801", "20260930", "1000", "20260805 50.00 D1", "20260805 50.00 D2", "20260920 75.00 D3")),
+                // One withdrawal of 50 that day; the withdrawal of 75 is three weeks before the deposit.
+                Harness.OfxFile(Harness.Statement(false, "222", "20260801", "20260930", "500", "20260805 -50.00 W2", "20260830 -75.00 W1", "20260925 -10.00 W3")) };
+            FormMain main = Harness.StartProgram();
+            try
+            {
+                Harness.Import(main, paths);
+                Account virtualAccount = main.controller.Project.PAccountManager.Accounts[0];
+                Assert.Equal(new[] { "D2", "W1", "D3", "W3" }, System.Linq.Enumerable.Select(virtualAccount.Transactions, t => t.TransID));
+            }
+            finally { Harness.Close(main); foreach (string path in paths) File.Delete(path); }
+        }
+
+        [Fact]
         public void AFileThatIsNotOfxGivesAnErrorAndChangesNothing()
         {
             FormMain main = Harness.StartProgram();

@@ -289,6 +289,37 @@ namespace ramen.Tests
         }
 
         /// <summary>
+        /// One OFX statement block as banks send it (SGML): a checking or credit card account, its
+        /// transactions as "date amount id" with an optional check number, and LEDGERBAL unless
+        /// <paramref name="ledger"/> is null.
+        /// </summary>
+        internal static string Statement(bool card, string account, string start, string end, string ledger, params string[] transactions)
+        {
+            string s = "<OFX>\n<SIGNONMSGSRSV1>\n<SONRS>\n<STATUS>\n<CODE>0\n<SEVERITY>INFO\n</STATUS>\n<FI>\n<ORG>Test Bank\n<FID>99\n</FI>\n</SONRS>\n</SIGNONMSGSRSV1>\n";
+            s += card ? "<CREDITCARDMSGSRSV1>\n<CCSTMTTRNRS>\n<CCSTMTRS>\n<CCACCTFROM>\n<ACCTID>" + account + "\n</CCACCTFROM>\n"
+                : "<BANKMSGSRSV1>\n<STMTTRNRS>\n<STMTRS>\n<BANKACCTFROM>\n<BANKID>1\n<ACCTID>" + account + "\n<ACCTTYPE>CHECKING\n</BANKACCTFROM>\n";
+            s += "<BANKTRANLIST>\n<DTSTART>" + start + "\n<DTEND>" + end + "\n";
+            foreach (string t in transactions)
+            {
+                string[] f = t.Split(' ');
+                s += "<STMTTRN>\n<TRNTYPE>OTHER\n<DTPOSTED>" + f[0] + "120000\n<TRNAMT>" + f[1] + "\n<FITID>" + f[2] + "\n<NAME>PAYEE " + f[2] + "\n"
+                    + (f.Length > 3 ? "<CHECKNUM>" + f[3] + "\n" : "") + "</STMTTRN>\n";
+            }
+            s += "</BANKTRANLIST>\n" + (ledger == null ? "" : "<LEDGERBAL>\n<BALAMT>" + ledger + "\n<DTASOF>" + end + "\n</LEDGERBAL>\n");
+            return s + (card ? "</CCSTMTRS>\n</CCSTMTTRNRS>\n</CREDITCARDMSGSRSV1>\n" : "</STMTRS>\n</STMTTRNRS>\n</BANKMSGSRSV1>\n") + "</OFX>\n";
+        }
+
+        /// <summary>
+        /// Writes an OFX file of the given statement blocks to the temp folder and returns its path.
+        /// </summary>
+        internal static string OfxFile(params string[] statements)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "ramen-test-" + Guid.NewGuid().ToString("N") + ".ofx");
+            File.WriteAllText(path, "OFXHEADER:100\nDATA:OFXSGML\nVERSION:102\n\n" + string.Concat(statements));
+            return path;
+        }
+
+        /// <summary>
         /// Imports OFX files from tests/data as File > Import OFX... does after its file dialog,
         /// taking the suggested name for each new account.
         /// </summary>

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -116,6 +118,18 @@ namespace ramen.Tests
                 Assert.Equal("ACME CORP PAYROLL", names.Items[0].Text);
                 Harness.ClickColumn(names, 0);
                 Assert.Equal("SUNRISE CAFE", names.Items[0].Text);
+
+                // A register whose first column is the check number sorts it as numbers from the first click.
+                string path = Harness.OfxFile(Harness.Statement(false, "555", "20260901", "20260930", "0", "20260901 -1 A 9", "20260902 -1 B 100", "20260903 -1 C 10"));
+                Harness.Import(main, path);
+                File.Delete(path);
+                Properties.Settings.Default.RegisterColumns.Clear();
+                Properties.Settings.Default.RegisterColumns.AddRange(new[] { "CheckNumber", "Name" });
+                main.formRegister.ChangeListRegisterColumns();
+                Harness.SelectAccount(main, "Test Bank (Checking)");
+                ListView register = main.formRegister.listRegister;
+                Harness.ClickColumn(register, 0);
+                Assert.Equal(new[] { "100", "10", "9" }, register.Items.Cast<ListViewItem>().Select(i => i.Text));
             }
             finally { Harness.Close(main); }
         }

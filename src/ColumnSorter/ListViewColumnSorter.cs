@@ -81,6 +81,9 @@ namespace ColumnSorter
                 if (listViews[i].lv == lv)
                 {
                     listViews[i].columnSortTypes[col] = type;
+                    // A sort key already on this column (both start on column 0) takes its type now.
+                    if (listViews[i].Major.Column == col) listViews[i].Major.SortType = type;
+                    if (listViews[i].Minor.Column == col) listViews[i].Minor.SortType = type;
                     break;
                 }
             }
