@@ -6,12 +6,6 @@ namespace ramen.Tests
 {
     public class FileTests
     {
-        private static string TempProject()
-        {
-            string path = Path.Combine(Path.GetTempPath(), "ramen-test-" + System.Guid.NewGuid().ToString("N") + ".xml");
-            return path;
-        }
-
         [Fact]
         public void ImportNamesNewAccountsAndMergesWithoutDuplicates()
         {
@@ -145,7 +139,7 @@ namespace ramen.Tests
         public void SaveAsThenOpenReadsTheProjectBack()
         {
             FormMain main = Harness.StartProgram();
-            string path = TempProject();
+            string path = Harness.TempFile(".xml");
             try
             {
                 Harness.Import(main, "checking.ofx", "creditcard.ofx");
@@ -210,7 +204,7 @@ namespace ramen.Tests
         public void ReloadOnStartupReopensTheLastFile()
         {
             FormMain main = Harness.StartProgram();
-            string path = TempProject();
+            string path = Harness.TempFile(".xml");
             try
             {
                 Harness.Import(main, "checking.ofx");

@@ -289,6 +289,14 @@ namespace ramen.Tests
         }
 
         /// <summary>
+        /// A new file name in the temp folder, with the given extension.
+        /// </summary>
+        internal static string TempFile(string extension)
+        {
+            return Path.Combine(Path.GetTempPath(), "ramen-test-" + Guid.NewGuid().ToString("N") + extension);
+        }
+
+        /// <summary>
         /// One OFX statement block as banks send it (SGML): a checking or credit card account, its
         /// transactions as "date amount id" with an optional check number, and LEDGERBAL unless
         /// <paramref name="ledger"/> is null.
@@ -314,13 +322,13 @@ namespace ramen.Tests
         /// </summary>
         internal static string OfxFile(params string[] statements)
         {
-            string path = Path.Combine(Path.GetTempPath(), "ramen-test-" + Guid.NewGuid().ToString("N") + ".ofx");
+            string path = TempFile(".ofx");
             File.WriteAllText(path, "OFXHEADER:100\nDATA:OFXSGML\nVERSION:102\n\n" + string.Concat(statements));
             return path;
         }
 
         /// <summary>
-        /// Imports OFX files from tests/data as File > Import OFX... does after its file dialog,
+        /// Imports OFX files from tests/data (or by full path) as File > Import OFX... does after its file dialog,
         /// taking the suggested name for each new account.
         /// </summary>
         internal static void Import(FormMain main, params string[] names)
