@@ -188,35 +188,35 @@ namespace ramen
                         if (!accounts[accountIndex].VAInfo.IsVirtualAccount)
                         {
                             transactionsIDsToCancel.Clear();
-                            for (int stupidIndex = 0; stupidIndex < transactionPairsToCancel.Count; stupidIndex++)
+                            for (int pairIndex = 0; pairIndex < transactionPairsToCancel.Count; pairIndex++)
                             {
                                 // Pairs are looked up by OfxAcctID, so two physical accounts with
                                 // the same ID would cancel each other's transactions. An account
                                 // is checked as the giver before the receiver.
-                                if (transactionPairsToCancel[stupidIndex].accountThatGave == accounts[accountIndex].OfxAcctID)
+                                if (transactionPairsToCancel[pairIndex].accountThatGave == accounts[accountIndex].OfxAcctID)
                                 {
-                                    transactionsIDsToCancel.Add(transactionPairsToCancel[stupidIndex].transactionGave);
+                                    transactionsIDsToCancel.Add(transactionPairsToCancel[pairIndex].transactionGave);
                                 }
-                                else if (transactionPairsToCancel[stupidIndex].accountThatReceived == accounts[accountIndex].OfxAcctID)
+                                else if (transactionPairsToCancel[pairIndex].accountThatReceived == accounts[accountIndex].OfxAcctID)
                                 {
-                                    transactionsIDsToCancel.Add(transactionPairsToCancel[stupidIndex].transactionReceived);
+                                    transactionsIDsToCancel.Add(transactionPairsToCancel[pairIndex].transactionReceived);
                                 }
                             }
-                            for (int stupidIndex = 0; stupidIndex < accounts[accountIndex].Transactions.Count; stupidIndex++)
+                            for (int transactionIndex = 0; transactionIndex < accounts[accountIndex].Transactions.Count; transactionIndex++)
                             {
                                 // Each matched ID is removed after its first use, so only one
                                 // transaction with a given TransID is dropped per pair and any
                                 // duplicates are kept.
-                                if (transactionsIDsToCancel.Contains(accounts[accountIndex].Transactions[stupidIndex].TransID))
+                                if (transactionsIDsToCancel.Contains(accounts[accountIndex].Transactions[transactionIndex].TransID))
                                 {
-                                    transactionsIDsToCancel.Remove(accounts[accountIndex].Transactions[stupidIndex].TransID);
+                                    transactionsIDsToCancel.Remove(accounts[accountIndex].Transactions[transactionIndex].TransID);
                                 }
                                 else
                                 {
                                     // Transactions are copied into the virtual account, so later
                                     // changes to the physical account are not seen until this runs
                                     // again.
-                                    accounts[i].Transactions.Add(new Transaction(accounts[accountIndex].Transactions[stupidIndex]));
+                                    accounts[i].Transactions.Add(new Transaction(accounts[accountIndex].Transactions[transactionIndex]));
                                 }
                             }
 
