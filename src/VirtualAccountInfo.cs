@@ -32,12 +32,12 @@ namespace ramen
 			public string accountThatGave;
 			public string transactionGave;
 
-			public TransactionPairToCancel(Account a, Transaction b, Account c, Transaction d)
+			public TransactionPairToCancel(Account accountReceived, Transaction transReceived, Account accountGave, Transaction transGave)
 			{
-				accountThatReceived = a.OfxAcctID;
-				transactionReceived = b.TransID;
-				accountThatGave = c.OfxAcctID;
-				transactionGave = d.TransID;
+				accountThatReceived = accountReceived.OfxAcctID;
+				transactionReceived = transReceived.TransID;
+				accountThatGave = accountGave.OfxAcctID;
+				transactionGave = transGave.TransID;
 			}
 		}
 	}
