@@ -585,7 +585,7 @@ namespace ramen
             public Transaction transaction
             {
                 get { return (Transaction)this[Count - 1]; }
-                set { Add((Transaction)value); }
+                set { Add(value); }
             }
         }
 
@@ -622,7 +622,7 @@ namespace ramen
             public DateTimePair segmentofcoverage
             {
                 get { return (DateTimePair)this[Count - 1]; }
-                set { Add((DateTimePair)value); }
+                set { Add(value); }
             }
         }
 

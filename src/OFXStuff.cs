@@ -167,7 +167,7 @@ namespace ramen
 			tran.TransactionType = Parser.ConvertOFXAttributeToTransactionType(this.trnType);
 			// OFX amounts use '.' as the decimal separator whatever the culture; a null or empty
 			// TRNAMT gives 0 or throws rather than being rejected.
-			tran.Amount = (float)Convert.ToSingle(this.trnAmt, System.Globalization.CultureInfo.InvariantCulture);
+			tran.Amount = Convert.ToSingle(this.trnAmt, System.Globalization.CultureInfo.InvariantCulture);
 			tran.Memo = this.memo;
 			tran.Name = this.name;
 			tran.DateTimePostedString = this.dtPosted;
