@@ -208,8 +208,7 @@ namespace ramen
         {
             get 
             {
-                int colorInt = accountColor.ToArgb();
-                return String.Format("{0:x}", colorInt);
+                return String.Format("{0:x}", accountColor.ToArgb());
             }
             set 
             {

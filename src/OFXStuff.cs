@@ -309,8 +309,7 @@ namespace ramen
 				for (int i = 0; i < this.bankTranList.GetNTransactions(); i++)
 				{
 					OFXTransaction tran = this.bankTranList.GetTransaction(i);
-					Transaction transRam = tran.TranslateToTransaction();
-					account.Transactions.Add(transRam);
+					account.Transactions.Add(tran.TranslateToTransaction());
 				}
 				// Coverage is merged only when a transaction list exists, using its DTSTART and
 				// DTEND as the covered span.

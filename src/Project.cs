@@ -272,9 +272,7 @@ namespace ramen
 
             string prompt = String.Format("Choose a friendly name for this account.{0}\n  Type: {1}\n  AccountID: {2}",
                 bank, type, a.OfxAcctID);
-            string ret = InputBoxDialog.InputBox(prompt, title, suggestedAccountName, true);
-
-            return ret;
+            return InputBoxDialog.InputBox(prompt, title, suggestedAccountName, true);
         }
 
         /// <summary>
@@ -717,8 +715,7 @@ namespace ramen
         {
             // Opaque colours have a negative ARGB int, which formats as exactly 8 hex digits, so
             // this gives the 16-character form FromString reads.
-            string s = String.Format("{0:x}{1:x}", color1.ToArgb(), color2.ToArgb());
-            return s;
+            return String.Format("{0:x}{1:x}", color1.ToArgb(), color2.ToArgb());
         }
     }
 }

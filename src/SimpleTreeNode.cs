@@ -139,8 +139,7 @@ namespace ramen
             List<SimpleTreeNode> ret = new List<SimpleTreeNode>();
             foreach(SimpleTreeNode n in Nodes)
             {
-                List<SimpleTreeNode> temp = n.FindAll(pred); //recurse down the tree!
-                ret.AddRange(temp);
+                ret.AddRange(n.FindAll(pred)); //recurse down the tree!
             }
             if (pred(this))
                 ret.Add(this);
