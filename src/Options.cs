@@ -206,23 +206,23 @@ namespace ramen
 
             // Only FRIENDLY names have a friendly name to revert. The others are dropped before
             // counting, so the header matches what is listed.
-            List<string> unfriendlies2share = new List<string>();
+            List<string> unfriendliesToRevert = new List<string>();
             int i;
             for (i = 0; i < unfriendlies.Count; i++)
             {
                 if (nameTable.GetFriendliness(unfriendlies[i]) == FRIENDLINESS.FRIENDLY)
                 {
-                    unfriendlies2share.Add(unfriendlies[i]);
+                    unfriendliesToRevert.Add(unfriendlies[i]);
                 }
             }
-            if (unfriendlies2share.Count == 0)
+            if (unfriendliesToRevert.Count == 0)
             {
                 retval = "No names to revert. Also, shouldn't get here.";
             }
             else
             {
 
-                if (unfriendlies2share.Count == 1)
+                if (unfriendliesToRevert.Count == 1)
                 {
                     retval = "Revert this name?...\n";
                 }
@@ -231,7 +231,7 @@ namespace ramen
                     retval = "Revert the names of the following?...\n";
                 }
                 string dummy;
-                retval += GetRenamePromptKernel(unfriendlies2share, nameTable, out dummy);
+                retval += GetRenamePromptKernel(unfriendliesToRevert, nameTable, out dummy);
             }
             return retval;
         }
@@ -274,7 +274,7 @@ namespace ramen
             // If the groups fit, all are shown. Otherwise one slot is kept for the summary line.
             // With a limit of 5 and 7 groups, 4 are listed, followed by "... and 3 more".
             int iFriendlyMax = listsPerFriendly.Keys.Count <= NItemsToShowInRenameDialog ? listsPerFriendly.Keys.Count : NItemsToShowInRenameDialog - 1;
-            int cNicknamesToShow = cNicknames;
+            int cNicknamesNotShown = cNicknames;
             for (i = 0; i < iFriendlyMax; i++)
             {
                 string friendly = keysByIndex[i];
@@ -299,11 +299,11 @@ namespace ramen
                 retval += string.Format("    {0}\n", s);
                 // After the loop, this holds the number of originals belonging to the groups left
                 // out of the listing.
-                cNicknamesToShow -= list.Count;    // The ones we've actually shown.
+                cNicknamesNotShown -= list.Count;    // The ones we've actually shown.
             }
             if (listsPerFriendly.Keys.Count > NItemsToShowInRenameDialog)
             {
-                retval += string.Format("... and {0} more friendly names (originally {1} additional unfriendly names)\n", listsPerFriendly.Keys.Count - iFriendlyMax, cNicknamesToShow);
+                retval += string.Format("... and {0} more friendly names (originally {1} additional unfriendly names)\n", listsPerFriendly.Keys.Count - iFriendlyMax, cNicknamesNotShown);
             }
 
             // Unfriendly names get whatever slots the groups left, again keeping one for a summary
