@@ -133,7 +133,7 @@ namespace ramen
 
             // switch spaces to underscores (careful to avoid turning spaces to multiple underscores in sequence)
             nameX = nameX.Replace(" ", "_");
-            if (nameX.IndexOf("__") > -1) for (; nameX.IndexOf("__") > -1; nameX = nameX.Replace("__", "-")) ;
+            while (nameX.IndexOf("__") > -1) nameX = nameX.Replace("__", "-");
 
             // strip everything but good characters
             nameX = System.Text.RegularExpressions.Regex.Replace(nameX, "[^-_A-Za-z0-9]", "");
