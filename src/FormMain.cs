@@ -296,8 +296,7 @@ namespace ramen
                 // Shown modeless, so several debug windows can be open alongside the main window.
                 DebugWindow dwindow = new DebugWindow();
                 file.DebugPopulateTreeView(dwindow.treeView1);
-                string verbose = file.DebugConvertToHumanReadable();
-                dwindow.textBox1.Text = verbose;
+                dwindow.textBox1.Text = file.DebugConvertToHumanReadable();
                 dwindow.Show();
             }
 
@@ -518,8 +517,7 @@ namespace ramen
             {
                 // This relative path is resolved against the process working directory, not the
                 // executable's folder.
-                string fp = (@"./Help/ramen_help.htm");
-                Process.Start(fp);
+                Process.Start(@"./Help/ramen_help.htm");
             }
             catch (Exception exc)
             {
