@@ -95,7 +95,7 @@ namespace ColumnSorter
         /// </summary>
         LVSortData hotLV;
 
-        internal void ColumnClick(ListView myListView, int p)
+        internal void ColumnClick(ListView myListView, int column)
         {
             hotLV = null;
             for (int i = 0; i < listViews.Count; i++)
@@ -109,7 +109,7 @@ namespace ColumnSorter
             if (hotLV != null)
             {
                 // Determine what kind of sorting we will do
-                if (p == hotLV.Major.Column)
+                if (column == hotLV.Major.Column)
                 {                   // Reverse the current sort direction for this column
                     if (hotLV.Major.SortOrder == SortOrder.Ascending)
                     {
@@ -127,13 +127,13 @@ namespace ColumnSorter
                     hotLV.Minor.Column = hotLV.Major.Column;
                     hotLV.Minor.SortOrder = hotLV.Major.SortOrder;
                     hotLV.Minor.SortType = hotLV.Major.SortType;
-                    hotLV.Major.Column = p;
+                    hotLV.Major.Column = column;
                     // A newly chosen column always starts ascending. Its type comes from
                     // RegisterListViewColumnData, or String if none was registered.
                     hotLV.Major.SortOrder = SortOrder.Ascending;
-                    if (hotLV.columnSortTypes.ContainsKey(p))
+                    if (hotLV.columnSortTypes.ContainsKey(column))
                     {
-                        hotLV.Major.SortType = hotLV.columnSortTypes[p];
+                        hotLV.Major.SortType = hotLV.columnSortTypes[column];
                     }
                     else
                     {
