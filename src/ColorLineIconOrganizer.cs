@@ -40,15 +40,15 @@ namespace ramen
 
             // otherwise, add it to the list and return the index of said added color
             colors.Add(cp);
-            Bitmap gc = new Bitmap(xsize, ysize, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            Bitmap bitmap = new Bitmap(xsize, ysize, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             // The bitmap stays with the image list, which draws from it later.
-            using (Graphics graphics = Graphics.FromImage(gc))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
             using (Pen pen = new Pen(color, 2))
             {
                 // A 2-pixel pen across the vertical middle, y = 8 for a 16-pixel icon.
                 graphics.DrawLine(pen, 0, ysize / 2, xsize - 1, ysize / 2);
             }
-            imageList.Images.Add(gc);
+            imageList.Images.Add(bitmap);
 
             // The colour list, the image list and this map grow together, so the index is also the
             // position of the icon in the ImageList.
