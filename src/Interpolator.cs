@@ -164,8 +164,6 @@ namespace ramen
                     this.useSpline = false;
                 }
 
-                float xt = vt[0];
-
                 float x;
                 if (this.useSpline)
                 {

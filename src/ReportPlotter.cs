@@ -1082,7 +1082,6 @@ namespace ramen
                 AuthoritativePieAllocator.Clear();
                 for (int i = index0; i < index1; i++)
                 {
-                    Transaction t = a.Transactions[i];
                     AddTransactionToAllocator(AuthoritativePieAllocator, a.Transactions[i], +1);
                 }
             }
@@ -1388,7 +1387,6 @@ namespace ramen
         private RectangleF GetPieChartRect(RectangleF ClientRect, float YCenter, float scale)
         {
             float height = ClientRect.Height;
-            float width = ClientRect.Width;
             float nominalSquare = GetNominalSquareSize(ClientRect);
             // scale × nominalSquare / 0.9 is scale times the smaller usable side. Scale 1 fills
             // that side.
