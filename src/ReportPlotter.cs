@@ -253,7 +253,6 @@ namespace ramen
                     // was only recorded in layer k when bin j reached k + 1 entries.
                     for (int k = 0; k < transactionOuterKernelIndices.Count; k++)
                     {
-                        List<Color> color1 = new List<Color>();
                         List<Color> color2 = new List<Color>();
                         SortedList<ColorPair, int> colors = new SortedList<ColorPair, int>();
 
@@ -274,7 +273,6 @@ namespace ramen
                             if (!colors.ContainsKey(cp))
                             {
                                 colors.Add(cp, colors.Count);
-                                color1.Add(cp.color1);
                                 color2.Add(cp.color2);
                             }
 
@@ -291,7 +289,6 @@ namespace ramen
                         // The last colour is repeated so the gradient always has at least two
                         // stops, even when the layer holds a single colour. RangeMax = count - 1
                         // keeps Z = 0..n-1 mapped onto the real colours.
-                        color1.Add(color1[color1.Count - 1]);
                         color2.Add(color2[color2.Count - 1]);
 
                         bi.Bar.Fill = new Fill(color2.ToArray(), 0); // GradientByZ reads the colours along a horizontal line
@@ -1746,7 +1743,6 @@ namespace ramen
                     // to prevent assert exception in Gradient
                     colorInfo.Add(new ColorPair(Color.White, Color.Black));
                 }
-                Color[] gradientColors = new Color[colorInfo.Count];
                 Color[] gradientMarginals = new Color[colorInfo.Count];
 
 
@@ -1757,7 +1753,6 @@ namespace ramen
                 {
                     // Z = point index, so GradientByZ gives point i the colours of colorInfo[i].
                     points[i].Z = (double)i;
-                    gradientColors[i] = colorInfo[i].color1;
                     gradientMarginals[i] = colorInfo[i].color2;
                     barItem.AddPoint(points[i]);
                     actualTextLabels[i] = textLabels[i];
