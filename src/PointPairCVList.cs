@@ -20,7 +20,7 @@ namespace ramen
 		/// </summary>
 		public PointPair this[int index]
 		{
-			get { return ((PointPairCV)base[index]); }
+			get { return base[index]; }
 		}//Like PointPairList, but with PointPairCV objects.
 
 		public int Count //not sure why needed, but needed.

@@ -184,7 +184,7 @@ namespace ramen
                 {
                     // With no transactions, t0 and the 2-day span are only placeholders. The loop
                     // below then adds nothing.
-                    double t0 = (double)new XDate(DateTime.MinValue);
+                    double t0 = new XDate(DateTime.MinValue);
                     TimeSpan timeSpan = TimeSpan.FromDays(2);
 
                     if (thisAccount.Transactions.Count > 0)
@@ -192,7 +192,7 @@ namespace ramen
                         // t0 is the first transaction and the span runs to the last one.
                         // Transactions must therefore be in ascending DatePosted order, or the bin
                         // index below falls outside 0..nKnl-1.
-                        t0 = (double)new XDate(thisAccount.Transactions[0].DatePosted);
+                        t0 = new XDate(thisAccount.Transactions[0].DatePosted);
                         if (thisAccount.Transactions.Count > 1)
                         {
                             timeSpan = thisAccount.Transactions[thisAccount.Transactions.Count - 1].DatePosted - thisAccount.Transactions[0].DatePosted;
@@ -226,7 +226,7 @@ namespace ramen
 
                         // The bar is drawn at the bin centre. Bin 2 with kernel 3 sits at t0 +
                         // 7.5.
-                        double x = t0 + ((float)j + 0.5) * Properties.SettingsPlot.Default.ReportDifferentialKernelSize;
+                        double x = t0 + (j + 0.5) * Properties.SettingsPlot.Default.ReportDifferentialKernelSize;
                         // jj is this transaction's position inside its bin, taken before it is
                         // added: 0 for the first one in the bin, 1 for the second, and so on.
                         int jj = bin[j].Count;
@@ -294,7 +294,7 @@ namespace ramen
                         bi.Bar.Fill = new Fill(color2.ToArray(), 0); // GradientByZ reads the colours along a horizontal line
                         bi.Bar.Fill.Type = FillType.GradientByZ;
                         bi.Bar.Fill.RangeMin = 0;
-                        bi.Bar.Fill.RangeMax = (double)color2.Count - 1;
+                        bi.Bar.Fill.RangeMax = color2.Count - 1;
 
                         bi.GetXAxis(pane).Type = AxisType.Date;
                     }
@@ -1626,7 +1626,7 @@ namespace ramen
                     {
                         if (allocatorToPointMap[j] >= 0)
                         {
-                            ((PointPairBase)barItem.Points[allocatorToPointMap[j]]).X = value;
+                            barItem.Points[allocatorToPointMap[j]].X = value;
                         }
                         else
                         {
@@ -1648,7 +1648,7 @@ namespace ramen
                         {
                             if (allocatorToPointMap[j] >= 0)
                             {
-                                ((PointPairBase)barItem.Points[allocatorToPointMap[j]]).X = 0;
+                                barItem.Points[allocatorToPointMap[j]].X = 0;
                             }
                         }
                     }
@@ -1715,7 +1715,7 @@ namespace ramen
                             if (index2 < toBeInserted.Count && j == toBeInserted[index2])
                             {
                                 SimpleTreeNode stn = pieAllocator.CategorySlices.Keys[j];
-                                points.Add(new PointPair((double)pieAllocator.CategorySlices.Values[j][k], j + (1 - k) * (unusedIndex + 1), stn.Text));
+                                points.Add(new PointPair(pieAllocator.CategorySlices.Values[j][k], j + (1 - k) * (unusedIndex + 1), stn.Text));
                                 textLabels.Add(stn.Text);
                                 colorInfo.Add(stn.ColorInfo);
                                 index2++;
@@ -1752,7 +1752,7 @@ namespace ramen
                 for (int i = 0; i < points.Count; i++)
                 {
                     // Z = point index, so GradientByZ gives point i the colours of colorInfo[i].
-                    points[i].Z = (double)i;
+                    points[i].Z = i;
                     gradientMarginals[i] = colorInfo[i].color2;
                     barItem.AddPoint(points[i]);
                     actualTextLabels[i] = textLabels[i];
@@ -1762,7 +1762,7 @@ namespace ramen
                 barItem.Bar.Fill = new Fill(gradientMarginals, 0); // GradientByZ reads the colours along a horizontal line
                 barItem.Bar.Fill.Type = FillType.GradientByZ;
                 barItem.Bar.Fill.RangeMin = 0;
-                barItem.Bar.Fill.RangeMax = (double)points.Count - 1;
+                barItem.Bar.Fill.RangeMax = points.Count - 1;
 
 
                 barPane.YAxis.Scale.TextLabels = actualTextLabels;
@@ -2581,8 +2581,8 @@ namespace ramen
             {
                 // Box k matches segment k of the selected account, so this must run after
                 // RefreshPlot1RegionSOCHard built the boxes for the same account.
-                double x0_ = (double)(new XDate(selectedAccount.SegmentsOfCoverage[k].t0));
-                double x1_ = (double)(new XDate(selectedAccount.SegmentsOfCoverage[k].t1));
+                double x0_ = new XDate(selectedAccount.SegmentsOfCoverage[k].t0);
+                double x1_ = new XDate(selectedAccount.SegmentsOfCoverage[k].t1);
 
                 double cx0_ = (x0_ > pane.XAxis.Scale.Max) ? pane.XAxis.Scale.Max : ((x0_ < pane.XAxis.Scale.Min) ? pane.XAxis.Scale.Min : x0_);
                 double cx1_ = (x1_ > pane.XAxis.Scale.Max) ? pane.XAxis.Scale.Max : ((x1_ < pane.XAxis.Scale.Min) ? pane.XAxis.Scale.Min : x1_);
@@ -2904,7 +2904,7 @@ namespace ramen
         /// </summary>
         private GraphPane GetPaneAndCoordinates(int x, int y, out double MouseX, out double MouseY)
         {
-            PointF mousePt = new PointF((float)x, (float)y);
+            PointF mousePt = new PointF(x, y);
             GraphPane pane = plot1.MasterPane.FindChartRect(mousePt);
             MouseX = -1;
             MouseY = -1;

@@ -490,7 +490,7 @@ namespace ramen
             // A factor of 1 gives 256, which is clamped to 255. Factors below 0 give 0 and factors
             // above 1 stay at 255.
             int alpha = Math.Min(Math.Max(0, (int)(256 * x)), 255);
-            return Color.FromArgb(alpha, (int)color.R, (int)color.G, (int)color.B);
+            return Color.FromArgb(alpha, color.R, color.G, color.B);
         }
 
         Fill SemiTransparentFill(float x, Fill fill)
