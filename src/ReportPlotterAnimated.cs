@@ -257,20 +257,20 @@ namespace ramen
         {
             // Every category contributes two values, one per column of its slice array, so the
             // interpolator size is always twice the category count.
-            int nicname = AuthoritativePieAllocator.CategorySlices.Count;
+            int nCategories = AuthoritativePieAllocator.CategorySlices.Count;
 
-            if (InterpolatorAllocator.AuthoritativeMultiple.Length != 2 * nicname)
-                InterpolatorAllocator = new Interpolator(2 * nicname);
+            if (InterpolatorAllocator.AuthoritativeMultiple.Length != 2 * nCategories)
+                InterpolatorAllocator = new Interpolator(2 * nCategories);
 
-            float[] authoritativeValues = new float[2 * nicname];
+            float[] authoritativeValues = new float[2 * nCategories];
 
             for (int i = 0; i < 2; i++)
-                for (int j = 0; j < nicname; j++)
+                for (int j = 0; j < nCategories; j++)
                 {
                     // Values are laid out column-major: all first components come first, then all
-                    // second components. TickAllocator reads them back with the same j * nicname +
+                    // second components. TickAllocator reads them back with the same j * nCategories +
                     // i layout, so the two must stay in step.
-                    authoritativeValues[nicname * i + j] =
+                    authoritativeValues[nCategories * i + j] =
                         AuthoritativePieAllocator.CategorySlices.Values[j][i];
                 }
 
@@ -374,12 +374,12 @@ namespace ramen
             {
                 // This walks pieAllocator's categories with allocator1's index layout, so both
                 // allocators are assumed to hold the same keys in the same order.
-                int nicname = pieAllocator.CategorySlices.Count;
+                int nCategories = pieAllocator.CategorySlices.Count;
                 for (int i = 0; i < pieAllocator.CategorySlices.Count; i++)
                 {
                     for (int j = 0; j < 2; j++)
                     {
-                        pieAllocator.CategorySlices[pieAllocator.CategorySlices.Keys[i]][j] = InterpolatorAllocator.TransientMultiple[j * nicname + i];
+                        pieAllocator.CategorySlices[pieAllocator.CategorySlices.Keys[i]][j] = InterpolatorAllocator.TransientMultiple[j * nCategories + i];
                     }
                 }
             }
