@@ -18,7 +18,7 @@ namespace ramen
         Interpolator InterpolatorBarScale = new Interpolator();
         Interpolator InterpolatorPieScale = new Interpolator();
         Interpolator InterpolatorBlackPie = new Interpolator();
-        PieAllocator allocator1;
+        PieAllocator authoritativeAllocator;
         bool ChangingSpecificityHack;
 
         List<PointF> ghostBarDefaultPositions = new List<PointF>();
@@ -42,7 +42,7 @@ namespace ramen
 
         internal override void CreateReport(Project p)
         {
-            allocator1 = new PieAllocator(p.PCatTree);
+            authoritativeAllocator = new PieAllocator(p.PCatTree);
             allocatorStaticAccount = null;
 
             base.CreateReport(p);
@@ -157,10 +157,10 @@ namespace ramen
 
         protected override PieAllocator AuthoritativePieAllocator
         {
-            get { return this.allocator1; }
+            get { return this.authoritativeAllocator; }
             set
             {
-                this.allocator1 = value;
+                this.authoritativeAllocator = value;
                 timer.Enabled = true;
             }
         }
@@ -366,13 +366,13 @@ namespace ramen
 
         }
 
-        // update pieAllocator from allocator1
+        // update pieAllocator from authoritativeAllocator
         bool TickAllocator()
         {
             bool change = InterpolatorAllocator.Tick();
             if (change)
             {
-                // This walks pieAllocator's categories with allocator1's index layout, so both
+                // This walks pieAllocator's categories with authoritativeAllocator's index layout, so both
                 // allocators are assumed to hold the same keys in the same order.
                 int nCategories = pieAllocator.CategorySlices.Count;
                 for (int i = 0; i < pieAllocator.CategorySlices.Count; i++)
@@ -537,11 +537,11 @@ namespace ramen
         protected override void FitBarXRange()
         {
             float histogramMax = 0;
-            for (int i = 0; i < allocator1.CategorySlices.Count; i++)
+            for (int i = 0; i < authoritativeAllocator.CategorySlices.Count; i++)
             {
                 for (int j = 0; j < 2; j++)
                 {
-                    if (allocator1.CategorySlices.Values[i][j] > histogramMax) histogramMax = allocator1.CategorySlices.Values[i][j];
+                    if (authoritativeAllocator.CategorySlices.Values[i][j] > histogramMax) histogramMax = authoritativeAllocator.CategorySlices.Values[i][j];
                 }
             }
 
