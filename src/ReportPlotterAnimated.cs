@@ -309,34 +309,34 @@ namespace ramen
         void Tick(object sender, EventArgs e)
         {
             // Do tick, making variables' transient ready for us
-            bool change1 = this.InterpolatorBarScale.Tick();
-            if (change1)
+            bool barScaleChanged = this.InterpolatorBarScale.Tick();
+            if (barScaleChanged)
                 CurrentBarScale = this.InterpolatorBarScale.Transient;
-            bool change2 = this.InterpolatorPieScale.Tick();
-            if (change2)
+            bool pieScaleChanged = this.InterpolatorPieScale.Tick();
+            if (pieScaleChanged)
                 CurrentPieScale = this.InterpolatorPieScale.Transient;
 
-            bool change3 = this.InterpolatorLegendProportional.Tick();
-            bool change4 = this.InterpolatorBlackPie.Tick();
-            if (change4)
+            bool legendSquareChanged = this.InterpolatorLegendProportional.Tick();
+            bool blackPieChanged = this.InterpolatorBlackPie.Tick();
+            if (blackPieChanged)
                 this.BlackPieVisibility = this.InterpolatorBlackPie.Transient;
 
-            bool change0 = this.TickAllocator();
-            bool change7 = false, change8 = false, change9 = false;
+            bool allocatorChanged = this.TickAllocator();
+            bool barXMaxChanged = false, ghostChanged = false, ghostBarChanged = false;
             if (ramen.Properties.SettingsPlot.Default.ReportBarNotPie)
             {
-                change7 = this.InterpolatorBar.Tick();
-                if (change7)
+                barXMaxChanged = this.InterpolatorBar.Tick();
+                if (barXMaxChanged)
                     this.barPane.XAxis.Scale.Max = this.InterpolatorBar.Transient;
             }
             if (ramen.Properties.SettingsPlot.Default.ReportBarNotPie)
-                change9 = this.TickGhostBar();
+                ghostBarChanged = this.TickGhostBar();
             else
-                change8 = this.TickGhost();
+                ghostChanged = this.TickGhost();
 
             // ui update
             bool barViewUpdated = false;
-            if (change3 || change0 || change7 || change1 || change2 || change9 || change8 || change4)
+            if (legendSquareChanged || allocatorChanged || barXMaxChanged || barScaleChanged || pieScaleChanged || ghostBarChanged || ghostChanged || blackPieChanged)
             {
                 if (ramen.Properties.SettingsPlot.Default.ReportBarNotPie)
                 {
@@ -358,7 +358,7 @@ namespace ramen
                 this.barPane.CurveList[0].Points[this.hoveredBarIndex].X = 0;
 
             // extra ui update
-            if (change3 || change0 || change8 || change7 || change9 || change1 || change2 || change4)
+            if (legendSquareChanged || allocatorChanged || ghostChanged || barXMaxChanged || ghostBarChanged || barScaleChanged || pieScaleChanged || blackPieChanged)
             {
                 plot2.AxisChange();
                 this.plot2.Invalidate();
