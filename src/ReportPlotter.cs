@@ -1949,26 +1949,26 @@ namespace ramen
         {
             BlackNotRedIndex = -1;
 
-            int info = -1;
+            int allocatorIndex = -1;
 
             for (int i = 0; i < allocatorToPointMapRed.Count; i++)
             {
                 if (ibar == allocatorToPointMapRed[i])
                 {
                     BlackNotRedIndex = 0;
-                    info = i;
+                    allocatorIndex = i;
                     break;
                 }
             }
 
-            if (info < 0)
+            if (allocatorIndex < 0)
             {
                 for (int i = 0; i < allocatorToPointMapBlack.Count; i++)
                 {
                     if (ibar == allocatorToPointMapBlack[i])
                     {
                         BlackNotRedIndex = 1;
-                        info = i;
+                        allocatorIndex = i;
                         break;
                     }
                 }
@@ -1976,13 +1976,13 @@ namespace ramen
 
             if (debugMode)
             {
-                if (info < 0 || BlackNotRedIndex < 0)
+                if (allocatorIndex < 0 || BlackNotRedIndex < 0)
                 {
                     System.Console.WriteLine("oh snap!");
                 }
             }
 
-            return info;
+            return allocatorIndex;
         }
 
         protected void AssembleGhostBar(int ibar)

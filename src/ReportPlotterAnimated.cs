@@ -194,10 +194,10 @@ namespace ramen
                 double xscale, yscale;
                 GetPlotScale(barPane, out xscale, out yscale);
 
-                int idate;
-                int ibar = ConvertHoveredBarIndexToAllocatorIndex(hoveredBarIndex, out idate, /*quitfast*/ true);
+                int blackNotRed;
+                int allocatorIndex = ConvertHoveredBarIndexToAllocatorIndex(hoveredBarIndex, out blackNotRed, /*debugMode*/ true);
 
-                float pieWidth = AuthoritativePieAllocator.CategorySlices.Values[ibar][idate]; // value
+                float pieWidth = AuthoritativePieAllocator.CategorySlices.Values[allocatorIndex][blackNotRed]; // value
 
                 float maxWidth = pieWidth;
 
@@ -605,11 +605,11 @@ namespace ramen
 
         override internal void BarMouseHover(int ibar)
         {
-            int dummy;
-            ConvertHoveredBarIndexToAllocatorIndex(ibar, out dummy, false);
-            // A negative date index means the index does not map to allocator data. Returning here
+            int blackNotRed;
+            ConvertHoveredBarIndexToAllocatorIndex(ibar, out blackNotRed, false);
+            // A negative side index means the index does not map to allocator data. Returning here
             // keeps unmatched unhover notifications from building a ghost bar.
-            if (dummy < 0) return; // VERY IMPORTANT -- if mouse leaves bar graph and enters neighbour control, we'll get two notifications for bar graph "un-hover" events, which will otherwise come unmatched by "hover" events (which go to the opposite pane) -- causing crash
+            if (blackNotRed < 0) return; // VERY IMPORTANT -- if mouse leaves bar graph and enters neighbour control, we'll get two notifications for bar graph "un-hover" events, which will otherwise come unmatched by "hover" events (which go to the opposite pane) -- causing crash
 
             if (InterpolatorGhostBar.IsAnimating)
             {
