@@ -1883,14 +1883,14 @@ namespace ramen
                 throw new Exception("um, labels/boxes/lines mismatch");
             }
 
-            double f00, f11;
-            GetPlotScale(barPane, out f00, out f11);
+            double xscale, yscale;
+            GetPlotScale(barPane, out xscale, out yscale);
 
             // try placing the labels halfway between the bars
-            double bw = 0;
+            double topLabelY = 0;
 
-            float sz = 0;
-            float ds = 0;
+            float labelGap = 0;
+            float labelShiftX = 0;
             float normalOffset = 0;
 
 
@@ -1899,26 +1899,26 @@ namespace ramen
             // plus a gap.
             if (N > 0)
             {
-                bw = boxes[N - 1].Location.Y - 1.5 * boxes[N - 1].Location.Height;
-                sz = (float)(0.2 * f11 * labelSizes[N - 1].Height);
-                ds = (float)(0.25 * f00 / f11 * boxes[N - 1].Location.Height);
+                topLabelY = boxes[N - 1].Location.Y - 1.5 * boxes[N - 1].Location.Height;
+                labelGap = (float)(0.2 * yscale * labelSizes[N - 1].Height);
+                labelShiftX = (float)(0.25 * xscale / yscale * boxes[N - 1].Location.Height);
             }
 
-            float y2 = (float)bw;
+            float y2 = (float)topLabelY;
 
             float yShiftDueToDecentering;
 
             for (int i = N - 1; i >= 0; i--)
             {
-                float k1 = (float)(boxes[i].Location.X + boxes[i].Location.Width / 2);
-                labels[i].Location.X = k1 + ds;
+                float boxCentreX = (float)(boxes[i].Location.X + boxes[i].Location.Width / 2);
+                labels[i].Location.X = boxCentreX + labelShiftX;
                 labels[i].Location.Y = y2;
                 labels[i].Location.AlignH = AlignH.Left;
 
-                lines[i].Location.Width = k1 + ds - lines[i].Location.X;
+                lines[i].Location.Width = boxCentreX + labelShiftX - lines[i].Location.X;
                 lines[i].Location.Height = y2 - lines[i].Location.Y;
 
-                y2 -= (float)(labelSizes[i].Height * f11) + sz;
+                y2 -= (float)(labelSizes[i].Height * yscale) + labelGap;
             }
 
 
@@ -1926,8 +1926,8 @@ namespace ramen
             // their own box's level. This moves the whole stack down by that amount.
             for (int i = N - 2; i >= 0; i--)
             {
-                float k1 = (float)(labels[i].Location.X + f00 * labelSizes[i].Width * (labels[i].Location.AlignH == AlignH.Left ? 1f : 0.5f));
-                if (k1 < labels[i + 1].Location.X - sz)
+                float labelEndX = (float)(labels[i].Location.X + xscale * labelSizes[i].Width * (labels[i].Location.AlignH == AlignH.Left ? 1f : 0.5f));
+                if (labelEndX < labels[i + 1].Location.X - labelGap)
                 {
                     yShiftDueToDecentering = (float)(boxes[i].Location.Y - 1.5 * boxes[i].Location.Height - labels[i].Location.Y);
                     for (int k = i; k >= 0; k--)
