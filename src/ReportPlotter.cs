@@ -673,8 +673,8 @@ namespace ramen
             {
                 double x0 = Math.Min(RegionX0, RegionX1);
                 double x1 = Math.Max(RegionX0, RegionX1);
-                int kerDays = (int)Math.Round(x1 - x0);
-                string daysText = (kerDays == 1) ? "1 day" : String.Format("{0} days", kerDays);
+                int regionDays = (int)Math.Round(x1 - x0);
+                string daysText = (regionDays == 1) ? "1 day" : String.Format("{0} days", regionDays);
                 regionText = String.Format("{0} to {1} ({2})", DateTime.FromOADate(x0).ToShortDateString(), DateTime.FromOADate(x1).ToShortDateString(), daysText);
             }
             plot2.MasterPane.Title.Text = String.Format("{0}\n{1}", accountText, regionText);
@@ -2522,8 +2522,8 @@ namespace ramen
 
             // The day count uses the unclamped region, so it still reports the full selection when
             // part of it is off screen.
-            int kerDays = (int)Math.Round(x1 - x0);
-            String boxLabel = (kerDays == 1) ? String.Format("1 day") : String.Format("{0} days", kerDays);
+            int regionDays = (int)Math.Round(x1 - x0);
+            String boxLabel = (regionDays == 1) ? String.Format("1 day") : String.Format("{0} days", regionDays);
             legendSelection.Text = boxLabel;
             legendSelection.Location.X = (cx1 + cx0) / 2;
             legendSelection.Location.Y = 0.05f * (pane.YAxis.Scale.Max - pane.YAxis.Scale.Min) + pane.YAxis.Scale.Min;
@@ -2926,12 +2926,12 @@ namespace ramen
             {
                 // Converts the 2-pixel hot zone into x data units. An 800-pixel chart showing 400
                 // days gives 1 day.
-                double SelonCheck = SelectionBoundaryHotZonePixels / pane.Chart.Rect.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min);
+                double hotZoneWidth = SelectionBoundaryHotZonePixels / pane.Chart.Rect.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min);
                 // A non-positive zone leaves the state at None.
-                if (SelonCheck > 0)
+                if (hotZoneWidth > 0)
                 {
-                    if (Math.Abs(MouseX - RegionX0) < SelonCheck ||
-                        Math.Abs(MouseX - RegionX1) < SelonCheck)
+                    if (Math.Abs(MouseX - RegionX0) < hotZoneWidth ||
+                        Math.Abs(MouseX - RegionX1) < hotZoneWidth)
                     {
                         // When both boundaries are in range, the nearer one wins, and a tie goes
                         // to X1.
