@@ -199,15 +199,13 @@ namespace ramen
 
                 float pieWidth = AuthoritativePieAllocator.CategorySlices.Values[allocatorIndex][blackNotRed]; // value
 
-                float maxWidth = pieWidth;
-
                 float barSpacing = (float)xscale * 10;
                 float pieHeight = 0.4f; // value
 
                 // The total spread is capped at a quarter of the hovered slice's value, so the
                 // fanned-out bars stay close to the bar they came from. For example, with a value
                 // of 400 and 5 bars, the spacing is at most 20.
-                if (barSpacing * nbars > 0.25 * maxWidth) barSpacing = 0.25f * maxWidth / nbars;
+                if (barSpacing * nbars > 0.25 * pieWidth) barSpacing = 0.25f * pieWidth / nbars;
 
                 float[] defaultPositions = new float[4 * nbars + 1]; // last one holds the opacity
                 float[] hoverPositions = new float[4 * nbars + 1]; // last one holds the opacity
