@@ -197,15 +197,15 @@ namespace ramen
                 int blackNotRed;
                 int allocatorIndex = ConvertHoveredBarIndexToAllocatorIndex(hoveredBarIndex, out blackNotRed, /*debugMode*/ true);
 
-                float pieWidth = AuthoritativePieAllocator.CategorySlices.Values[allocatorIndex][blackNotRed]; // value
+                float barValue = AuthoritativePieAllocator.CategorySlices.Values[allocatorIndex][blackNotRed]; // value
 
                 float barSpacing = (float)xscale * 10;
-                float pieHeight = 0.4f; // value
+                float hoverRaise = 0.4f; // value
 
                 // The total spread is capped at a quarter of the hovered slice's value, so the
                 // fanned-out bars stay close to the bar they came from. For example, with a value
                 // of 400 and 5 bars, the spacing is at most 20.
-                if (barSpacing * nbars > 0.25 * pieWidth) barSpacing = 0.25f * pieWidth / nbars;
+                if (barSpacing * nbars > 0.25 * barValue) barSpacing = 0.25f * barValue / nbars;
 
                 float[] defaultPositions = new float[4 * nbars + 1]; // last one holds the opacity
                 float[] hoverPositions = new float[4 * nbars + 1]; // last one holds the opacity
@@ -221,9 +221,9 @@ namespace ramen
                     // and 1.
                     float delta = (i + 0.5f - nbars / 2f) * barSpacing;
                     hoverPositions[4*i+0] = defaultPositions[4*i+0] + delta;
-                    hoverPositions[4*i+1] = defaultPositions[4*i+1] + pieHeight;
+                    hoverPositions[4*i+1] = defaultPositions[4*i+1] + hoverRaise;
                     hoverPositions[4*i+2] = ghostBarLabelsDefaultPositions[i].X + delta;
-                    hoverPositions[4*i+3] = ghostBarLabelsDefaultPositions[i].Y + pieHeight;
+                    hoverPositions[4*i+3] = ghostBarLabelsDefaultPositions[i].Y + hoverRaise;
                 }
 
                 defaultPositions[4*nbars] = 0;
