@@ -1687,17 +1687,17 @@ namespace ramen
                         allocatorToPointMap = allocatorToPointMapBlack;
                     }
 
-                    int index2 = 0;
-                    int index3 = 0;
+                    int insertCursor = 0;
+                    int deleteCursor = 0;
                     for (int j = 0; j < pieAllocator.CategorySlices.Count; j++)
                     {
                         if (allocatorToPointMap[j] >= 0)
                         {
                             // toBeDeleted and toBeInserted were filled in ascending j, so one
                             // cursor each can walk them alongside j.
-                            if (Properties.SettingsPlot.Default.RemoveEmptyBars && index3 < toBeDeleted.Count && j == toBeDeleted[index3])
+                            if (Properties.SettingsPlot.Default.RemoveEmptyBars && deleteCursor < toBeDeleted.Count && j == toBeDeleted[deleteCursor])
                             {
-                                index3++;
+                                deleteCursor++;
                                 allocatorToPointMap[j] = -1;
                             }
                             else
@@ -1712,13 +1712,13 @@ namespace ramen
                         }
                         else
                         {
-                            if (index2 < toBeInserted.Count && j == toBeInserted[index2])
+                            if (insertCursor < toBeInserted.Count && j == toBeInserted[insertCursor])
                             {
                                 SimpleTreeNode stn = pieAllocator.CategorySlices.Keys[j];
                                 points.Add(new PointPair(pieAllocator.CategorySlices.Values[j][k], j + (1 - k) * (unusedIndex + 1), stn.Text));
                                 textLabels.Add(stn.Text);
                                 colorInfo.Add(stn.ColorInfo);
-                                index2++;
+                                insertCursor++;
                                 allocatorToPointMap[j] = index++;
                             }
                         }
