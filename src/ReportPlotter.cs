@@ -1060,13 +1060,13 @@ namespace ramen
             {
                 index0 = DumbBinarySearch(a.Transactions, date0);
                 index1 = DumbBinarySearch(a.Transactions, date1);
-                int guess_solution_count = index1 - index0;
+                int range_count = index1 - index0;
                 // Incremental update is used only when the boundaries moved by fewer transactions
                 // than half the range holds. Range 100..300 with previous 110..290 gives a
                 // difference of 20, which is under 100, so only those 20 edge transactions are
                 // added or removed.
                 int interior_boundary_difference = Math.Abs(index0 - allocatorStaticIndex0) + Math.Abs(index1 - allocatorStaticIndex1);
-                if (interior_boundary_difference < guess_solution_count / 2)
+                if (interior_boundary_difference < range_count / 2)
                 {
                     heuristic = true;
                 }
